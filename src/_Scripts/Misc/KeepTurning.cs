@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class KeepTurning : MonoBehaviour {
+	
+	void FixedUpdate() {
+		transform.Rotate(0, 0, 1);
+	}
+	
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LevelPoolObject : MonoBehaviour {
+
+	public PoolType type;
+     
+}
