@@ -53,7 +53,7 @@ public class ScoreController : Singleton<ScoreController>
         int score   = Singleton<CharacterTeamController>.Instance.GetCurrentTeamScore();
         totalCoins  = score + currentCoinTotal;
 
-        if ( Singleton<CharacterTeamController>.Instance.GetCurrentCharacter() == Character.Badu )
+        if ( Singleton<CharacterTeamController>.Instance.GetCurrentCharacter() == Character.Jijo )
         {
             float extraScore    = currentCoinTotal * 0.20f;
             currentCoinTotal    += (int)extraScore;

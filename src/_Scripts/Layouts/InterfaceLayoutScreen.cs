@@ -1,0 +1,11 @@
+public interface InterfaceLayoutScreen {
+	
+	void Init();
+	
+	void AnimateIntro();
+	
+	void AnimateExit();
+	
+	void Tick();
+	
+}
