@@ -128,7 +128,7 @@ namespace UnityEngine
             return null;
         }
 
-        Component AddComponent(Type type)
+        public Component AddComponent(Type type)
         {
             Component component = (Component)Activator.CreateInstance(type, true);
             component.owner = this;

@@ -8,7 +8,7 @@ using UnityEngine;
 public class RankingController : Singleton<RankingController>
 {
     private string IK = "YOUR_INTEGRATION_KEY";
-    private string static_host_url = "http://ranking-server.example/";
+    public string static_host_url = "http://ranking-server.example/";
     private string dynamic_host_url = string.Empty;
 
     private RankingController() {}

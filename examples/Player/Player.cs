@@ -1,0 +1,158 @@
+// The engine player's part, and no more: it registers the game's two scenes, loads Intro, and runs the
+// frame loop on commands typed on standard input, one a line; after each it prints what the screen shows.
+//   dotnet run --project examples/Player -- [--prefs FILE] [--ranking URL]
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+public static class Player
+{
+    const float FrameTime = 1f / 60f;
+
+    public static int Main(string[] args)
+    {
+        Start(args);
+        Console.WriteLine(Screen());
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            if (line.Trim().Length == 0) continue;
+            try
+            {
+                Run(line.Trim());
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("? " + e.Message);
+            }
+            Console.WriteLine(Screen());
+        }
+        return 0;
+    }
+
+    public static void Start(string[] args)
+    {
+        string prefs = "player.prefs";
+        for (int i = 0; i + 1 < args.Length; i += 2)
+        {
+            if (args[i] == "--prefs") prefs = args[i + 1];
+            if (args[i] == "--ranking") GameScene.rankingServerUrl = args[i + 1];
+        }
+        PlayerPrefs.Open(prefs);
+        Host.RegisterScene("Intro", IntroScene.Build);
+        Host.RegisterScene("Game", GameScene.Build);
+        Host.LoadScene("Intro");
+    }
+
+    public static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++) Host.Frame(FrameTime);
+    }
+
+    public static void Run(string command)
+    {
+        string[] words = command.Split(new[] { ' ' }, 3);
+        switch (words[0])
+        {
+            case "wait":
+                Frames((int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) * 60f));
+                break;
+            case "key":
+                Host.PressKey(words[1]);
+                Frames(3);
+                break;
+            case "swipe":
+                Swipe(words[1]);
+                break;
+            case "drag":
+                InterfaceLayoutHome home = (InterfaceLayoutHome)UnityEngine.Object.FindObjectOfType(typeof(InterfaceLayoutHome));
+                home.charSelectionScrollView.Drag(new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), 0f, 0f));
+                Frames(30);
+                break;
+            case "click":
+                Find(words[1]).SendMessage(words[2]);
+                Frames(1);
+                break;
+            case "type":
+                Find(words[1]).GetComponent<UILabel>().text = words.Length > 2 ? words[2] : string.Empty;
+                Frames(1);
+                break;
+            case "show":
+                break;
+            default:
+                throw new ArgumentException("unknown command: " + words[0]);
+        }
+    }
+
+    // A touch that moves 200 pixels; each phase is held two frames, so a fixed step sees it too
+    static void Swipe(string direction)
+    {
+        Vector2 start = new Vector2(480f, 320f);
+        Vector2 end = start;
+        if (direction == "left") end.x -= 200f;
+        if (direction == "right") end.x += 200f;
+        if (direction == "up") end.y += 200f;
+        if (direction == "down") end.y -= 200f;
+        TouchPhase[] phases = { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended };
+        foreach (TouchPhase phase in phases)
+        {
+            for (int i = 0; i < 2; i++)
+            {
+                Host.SetTouch(new Touch { position = phase == TouchPhase.Began ? start : end, phase = phase });
+                Frames(1);
+            }
+        }
+    }
+
+    public static GameObject Find(string name)
+    {
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+        {
+            if (o.name == name) return (GameObject)o;
+        }
+        throw new ArgumentException("no object named " + name);
+    }
+
+    // A widget shows when it is enabled, active, and every tweener above it has slid in
+    public static bool Visible(Behaviour widget)
+    {
+        if (!widget.enabled || !widget.gameObject.activeInHierarchy) return false;
+        for (Transform t = widget.transform; t != null; t = t.parent)
+        {
+            foreach (UITweener tween in t.gameObject.GetComponents<UITweener>())
+            {
+                if (tween.factor <= 0f) return false;
+            }
+        }
+        return true;
+    }
+
+    public static string Screen()
+    {
+        InterfaceController ui = (InterfaceController)UnityEngine.Object.FindObjectOfType(typeof(InterfaceController));
+        List<string> labels = new List<string>();
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
+        {
+            UILabel label = (UILabel)o;
+            if (label.text.Length > 0 && Visible(label)) labels.Add(label.text);
+        }
+        List<string> sprites = new List<string>();
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(UISprite)))
+        {
+            UISprite sprite = (UISprite)o;
+            if (sprite.spriteName.Length > 0 && Visible(sprite)) sprites.Add(sprite.spriteName);
+        }
+        List<string> sounds = new List<string>();
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
+        {
+            AudioSource source = (AudioSource)o;
+            if (source.isPlaying && source.name == "AudioController") sounds.Add(source.clip.name);
+        }
+        return "== " + (ui != null ? ui.GetCurrentLayout().ToString() : "Intro") + "\n"
+            + "labels: " + string.Join(" | ", labels) + "\n"
+            + "sprites: " + string.Join(" | ", sprites) + "\n"
+            + "overlay: " + string.Join(" | ", Host.GuiLabels) + "\n"
+            + "music: " + string.Join(" | ", sounds);
+    }
+}
