@@ -147,29 +147,38 @@ namespace UnityEngine
             return false;
         }
 
+        struct Shape
+        {
+            public Vector3 min, max;
+            public float radius;
+
+            public Shape(Collider c) { c.Bounds(out min, out max, out radius); }
+        }
+
         internal static bool Overlap(Collider a, Collider b)
         {
-            Vector3 aMin, aMax, bMin, bMax;
-            float aRadius, bRadius;
-            a.Bounds(out aMin, out aMax, out aRadius);
-            b.Bounds(out bMin, out bMax, out bRadius);
-            if (aMax.x < bMin.x || bMax.x < aMin.x || aMax.y < bMin.y || bMax.y < aMin.y || aMax.z < bMin.z || bMax.z < aMin.z) return false;
-            if (aRadius < 0f && bRadius < 0f) return true;
-            if (aRadius >= 0f && bRadius >= 0f) return Vector3.Distance((aMin + aMax) / 2f, (bMin + bMax) / 2f) <= aRadius + bRadius;
-            Vector3 centre = aRadius >= 0f ? (aMin + aMax) / 2f : (bMin + bMax) / 2f;
-            float radius = Math.Max(aRadius, bRadius);
-            Vector3 min = aRadius >= 0f ? bMin : aMin;
-            Vector3 max = aRadius >= 0f ? bMax : aMax;
-            Vector3 closest = new Vector3(Math.Max(min.x, Math.Min(centre.x, max.x)), Math.Max(min.y, Math.Min(centre.y, max.y)), Math.Max(min.z, Math.Min(centre.z, max.z)));
-            return Vector3.Distance(closest, centre) <= radius;
+            return Overlap(new Shape(a), new Shape(b));
+        }
+
+        static bool Overlap(Shape a, Shape b)
+        {
+            if (a.max.x < b.min.x || b.max.x < a.min.x || a.max.y < b.min.y || b.max.y < a.min.y || a.max.z < b.min.z || b.max.z < a.min.z) return false;
+            if (a.radius < 0f && b.radius < 0f) return true;
+            if (a.radius >= 0f && b.radius >= 0f) return Vector3.Distance((a.min + a.max) / 2f, (b.min + b.max) / 2f) <= a.radius + b.radius;
+            Shape sphere = a.radius >= 0f ? a : b;
+            Shape box = a.radius >= 0f ? b : a;
+            Vector3 centre = (sphere.min + sphere.max) / 2f;
+            Vector3 closest = new Vector3(Math.Max(box.min.x, Math.Min(centre.x, box.max.x)), Math.Max(box.min.y, Math.Min(centre.y, box.max.y)), Math.Max(box.min.z, Math.Min(centre.z, box.max.z)));
+            return Vector3.Distance(closest, centre) <= sphere.radius;
         }
 
         internal static List<Collider> SolidsTouching(CharacterController controller)
         {
             List<Collider> found = new List<Collider>();
+            Shape body = new Shape(controller);
             foreach (Collider c in LiveColliders())
             {
-                if (c != controller && !c.isTrigger && !Related(c, controller) && Overlap(c, controller)) found.Add(c);
+                if (c != controller && !c.isTrigger && Overlap(new Shape(c), body) && !Related(c, controller)) found.Add(c);
             }
             return found;
         }
@@ -178,13 +187,15 @@ namespace UnityEngine
         internal static void Step()
         {
             List<Collider> colliders = LiveColliders();
+            Shape[] shapes = new Shape[colliders.Count];
+            for (int i = 0; i < colliders.Count; i++) shapes[i] = new Shape(colliders[i]);
             HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    if ((a.isTrigger || b.isTrigger) && !Related(a, b) && Overlap(a, b)) now.Add(new KeyValuePair<Collider, Collider>(a, b));
+                    if ((a.isTrigger || b.isTrigger) && Overlap(shapes[i], shapes[j]) && !Related(a, b)) now.Add(new KeyValuePair<Collider, Collider>(a, b));
                 }
             }
             HashSet<KeyValuePair<Collider, Collider>> previous = touching;
