@@ -6,7 +6,7 @@ using Xunit;
 [Collection("game")]
 public class RunTests
 {
-    static GameObject Spawn(PoolType type, float metres, int lane = 0)
+    internal static GameObject Spawn(PoolType type, float metres, int lane = 0)
     {
         GameObject go = PoolController.Spawn(type);
         G.Ahead(go, metres);
@@ -54,9 +54,14 @@ public class RunTests
     }
 
     // A run on a track cleared of the first chunks, so that only what a test lays is in the way
-    static void StartRun(string character, params string[] prefs)
+    internal static void StartRun(string character, params string[] prefs)
     {
         G.NewSave("Flamengo", prefs);
+        Play(character);
+    }
+
+    internal static void Play(string character)
+    {
         G.Run("click CharacterTeamController ChangeCharacter_" + character, "wait 1.5", "click Home PlayGame_Callback", "wait 3");
         PoolController.Instance.ReclameAllPools();
         G.Run("wait 2");

@@ -358,6 +358,7 @@ namespace UnityEngine
             if (c.lastFrame == frameCount) return false;
             object wait = c.routine.Current;
             if (wait is WaitForSeconds) return time >= c.resumeTime;
+            if (wait is WWW) ((WWW)wait).Wait();
             if (wait is WWW) return ((WWW)wait).isDone;
             if (wait is Coroutine) return ((Coroutine)wait).finished;
             return true;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's WWW and WWWForm: real HTTP through HttpClient, a GET or a POST of the
-// form's fields; a coroutine that yields a WWW waits until it is done.
+// form's fields; a coroutine that yields a WWW waits until it is done (the frame lets the request finish).
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -48,6 +48,9 @@ namespace UnityEngine
         }
 
         public bool isDone { get { return request.IsCompleted; } }
+
+        // The host's frames run faster than the clock: a frame that waits on a request lets it finish
+        internal void Wait() { request.Wait(TimeSpan.FromSeconds(15)); }
 
         public string text { get { return request.IsCompleted ? request.Result : string.Empty; } }
 
