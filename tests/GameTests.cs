@@ -27,6 +27,7 @@ public class GameTests
         Assert.Equal(LayoutScreen.Home, G.Layout);
         Assert.Contains("escudo_paranaense", home);
         Assert.Contains("| Barrico |", home);
+        Assert.Equal("Texturas/Personagens/Barrico/Paranaense", CharacterTeamController.Instance.barricoGameObject.GetComponent<CharacterSetup>().characterTeamShirtMaterial.mainTexture.name);
         Assert.Equal("Paranaense", PlayerPrefs.GetString("CURRENT_PLAYER_TEAM"));
 
         home = G.Run("click Home ChangeTeam_Callback", "wait 1", "click CharacterTeamController ChangeTeam_Vitoria", "wait 1.5");
@@ -61,6 +62,22 @@ public class GameTests
         G.Run("drag -124", "wait 1");
         Assert.True(Shows("Este personagem nao joga pelo seu time."));
         Assert.Equal(Character.Barrico, CharacterTeamController.Instance.GetCurrentCharacter());
+    }
+
+    [Fact]
+    public void J3_NextAndPreviousSkipTheCharactersBlockedForTheTeam()
+    {
+        Character[] corinthians = { Character.Ico, Character.Zoio, Character.Jijo, Character.Zoio, Character.Ico, Character.Barrico };
+        Character[] figueirense = { Character.Badu, Character.Ico, Character.Babu, Character.Jijo, Character.Babu, Character.Ico, Character.Badu };
+        foreach (Tuple<string, Character[]> team in new[] { Tuple.Create("Corinthians", corinthians), Tuple.Create("Figueirense", figueirense) })
+        {
+            G.NewSave(team.Item1);
+            for (int i = 0; i < team.Item2.Length; i++)
+            {
+                G.Run(i < (team.Item2.Length + 1) / 2 ? "click Home NextCharacterCallback" : "click Home PreviousCharacterCallback", "wait 0.5");
+                Assert.Equal(team.Item2[i], CharacterTeamController.Instance.GetCurrentCharacter());
+            }
+        }
     }
 
     [Fact]

@@ -76,6 +76,10 @@ public class RunTests
         Assert.InRange(G.Char.transform.position.x, -5.5f, -4.5f);
         G.Run("key right", "wait 0.5");
         Assert.InRange(G.Char.transform.position.x, -0.5f, 0.5f);
+        G.Run("swipe right", "wait 0.5");
+        Assert.InRange(G.Char.transform.position.x, 4.5f, 5.5f);
+        G.Run("swipe left", "wait 0.5");
+        Assert.Equal(Lane.Middle, G.Char.GetCurrentLane());
 
         G.Run("key up", "wait 0.1");
         Assert.True(G.Char.transform.position.y > 1f);
@@ -123,6 +127,25 @@ public class RunTests
         G.Run("wait 3");
         Assert.Contains(G.Layout, new[] { LayoutScreen.End, LayoutScreen.Unlock });
         Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void J4_BarriersArePassedByJumpingOrSlidingAndEndTheRunOtherwise()
+    {
+        StartRun("Barrico");
+        Spawn(PoolType.Barrier_JumpOver, 3.5f);
+        G.Run("key up", "wait 1");
+        Assert.False(G.Char.IsDead());
+        Spawn(PoolType.Barrier_SlideUnder, 4f);
+        G.Run("key down", "wait 1");
+        Assert.False(G.Char.IsDead());
+        Spawn(PoolType.Barrier_SlideJump, 3.5f);
+        G.Run("key up", "wait 1");
+        Assert.False(G.Char.IsDead());
+        Spawn(PoolType.Barrier_SlideUnder, 4f);
+        G.Run("wait 1");
+        Assert.True(G.Char.IsDead());
+        Assert.True(G.Char.HasHitWall());
     }
 
     [Fact]
@@ -198,6 +221,12 @@ public class RunTests
             Spawn(PoolType.Coin, 5f);
             G.Run("wait 1");
             Assert.Equal(GameSpecial.DoubleCoin, SpecialController.Instance.GetCurrentGameSpecial());
+
+            // never while another special is on
+            G.Ahead(LevelPoolController.Instance.blockerSpecialObject, 5f);
+            for (int i = 0; i < 3; i++) Spawn(PoolType.Coin, 7f + i);
+            G.Run("wait 1.5");
+            Assert.Equal(GameSpecial.Escudo, SpecialController.Instance.GetCurrentGameSpecial());
         }
         finally
         {

@@ -21,9 +21,7 @@ public class SpecialController : Singleton<SpecialController> {
 	private int specialCoinCount;
 	
 	public void Init() {
-		DeactivateSpecials();
-		characterSpecialTimerStarted = false;
-		specialCoinCount = 0;
+		Reset();
 	}
 	
 	public void Reset() {

@@ -67,6 +67,11 @@ public static class GameScene {
 			setup.characterAnimator.AddEvent("game_start", 1.0f, "GameStartAnimationEndCallback");
 			setup.characterTurnAnimator = SceneBuilder.Add<Animator>("Turn", character.transform);
 			setup.characterTeamShirtMaterial = new Material();
+			foreach(string team in teamNames) {
+				Texture2D shirt = new Texture2D();
+				shirt.name = "Texturas/Personagens/" + characterName + "/" + team;
+				Host.RegisterAsset(shirt.name, shirt);
+			}
 			typeof(CharacterTeamController).GetField(characterName.ToLower() + "GameObject").SetValue(characterTeam, character);
 		}
 		
