@@ -97,7 +97,7 @@ public static class G
     public static string PlayProcess(string prefs, params string[] commands)
     {
         string dll = Path.Combine(AppContext.BaseDirectory, "Player.dll");
-        ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + dll + "\" --prefs \"" + prefs + "\"")
+        ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + dll + "\" --prefs \"" + prefs + "\" --ranking http://127.0.0.1:" + FreePort() + "/")
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true,

@@ -34,6 +34,12 @@ public class GameTests
         Assert.Equal(LayoutScreen.Home, G.Layout);
         Assert.DoesNotContain("Trocar de time?", home);
         Assert.Contains("escudo_vitoria", home);
+
+        // Zoio plays for Paranaense but not for Figueirense
+        G.Run("click CharacterTeamController ChangeCharacter_Zoio", "click Home ChangeTeam_Callback", "wait 1", "click CharacterTeamController ChangeTeam_Paranaense", "wait 1");
+        Assert.Equal(Character.Zoio, CharacterTeamController.Instance.GetCurrentCharacter());
+        G.Run("click Home ChangeTeam_Callback", "wait 1", "click CharacterTeamController ChangeTeam_Figueirense", "wait 1");
+        Assert.Equal(Character.Barrico, CharacterTeamController.Instance.GetCurrentCharacter());
     }
 
     [Fact]

@@ -633,8 +633,8 @@ public class CharacterTeamController : Singleton<CharacterTeamController>
 				InterfaceController.Instance.layoutHome.ForceSelectScrollViewCharacter(Character.Barrico);
 			}
 		}
-		// Zoio and Neo blocked for PARANAENSE
-		if(this.currentCharacterTeam == Team.Paranaense )
+		// Zoio and Neo blocked for FIGUEIRENSE
+		if(this.currentCharacterTeam == Team.Figueirense )
 		{
 			if(currentCharacter == Character.Zoio || currentCharacter == Character.Neo)
 			{

@@ -32,12 +32,6 @@ namespace UnityEngine
             PlayClip(name);
         }
 
-        public bool GetBool(string name)
-        {
-            object value;
-            return parameters.TryGetValue(name, out value) && value is bool && (bool)value;
-        }
-
         void PlayClip(string parameter)
         {
             foreach (KeyValuePair<string, KeyValuePair<float, string>> clipEvent in clipEvents)
@@ -51,9 +45,9 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public float playbackSpeed = 1f;
-        public bool isPlaying;
 
-        public void Play() { isPlaying = true; }
+        // Nothing is drawn here: there are no particles to emit
+        public void Play() { }
     }
 
     public class Renderer : Component
