@@ -6,6 +6,15 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
+// A test through the loaded game fails too when a script threw (the engine logs it and goes on)
+public abstract class GameTest : IDisposable
+{
+    public void Dispose()
+    {
+        Assert.Empty(Host.Errors);
+    }
+}
+
 // One loaded game for the tests that share it (the game keeps state in statics, so it loads once a process),
 // the ranking stand-in on a loopback port, and the example player run in a process of its own.
 public static class G
@@ -106,12 +115,15 @@ public static class G
         };
         using (Process process = Process.Start(info))
         {
-            process.ErrorDataReceived += (s, e) => { };
+            string errors = string.Empty;
+            process.ErrorDataReceived += (s, e) => { if (e.Data != null && e.Data.StartsWith("Error")) errors += e.Data + "\n"; };
             process.BeginErrorReadLine();
             foreach (string command in commands) process.StandardInput.WriteLine(command);
             process.StandardInput.Close();
             string output = process.StandardOutput.ReadToEnd();
             Assert.True(process.WaitForExit(60000));
+            process.WaitForExit();
+            Assert.Equal(string.Empty, errors);
             return output;
         }
     }

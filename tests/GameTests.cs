@@ -4,7 +4,7 @@ using Xunit;
 
 // Jobs through the one loaded game, its scene and its frame loop, as the player plays them.
 [Collection("game")]
-public class GameTests
+public class GameTests : GameTest
 {
     static bool Shows(string text) { return Player.Screen().Contains(text); }
 

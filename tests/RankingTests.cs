@@ -4,7 +4,7 @@ using Xunit;
 
 // The ranking screen against the ranking stand-in on a loopback port.
 [Collection("game")]
-public class RankingTests
+public class RankingTests : GameTest
 {
     static bool Shows(string text) { return Player.Screen().Contains(text); }
 

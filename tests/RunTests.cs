@@ -4,7 +4,7 @@ using Xunit;
 
 // A run, its specials and its end, through the loaded game.
 [Collection("game")]
-public class RunTests
+public class RunTests : GameTest
 {
     internal static GameObject Spawn(PoolType type, float metres, int lane = 0)
     {
@@ -126,7 +126,6 @@ public class RunTests
         Assert.True(G.Char.HasHitWall());
         G.Run("wait 3");
         Assert.Contains(G.Layout, new[] { LayoutScreen.End, LayoutScreen.Unlock });
-        Assert.Empty(Host.Errors);
     }
 
     [Fact]
@@ -204,7 +203,6 @@ public class RunTests
         Spawn(PoolType.ManWall, 6f);
         G.Run("wait 1");
         Assert.True(G.Char.IsDead());
-        Assert.Empty(Host.Errors);
     }
 
     [Fact]

@@ -377,7 +377,18 @@ namespace UnityEngine
         static void Step(Coroutine c)
         {
             c.lastFrame = frameCount;
-            if (!c.routine.MoveNext())
+            bool running;
+            try
+            {
+                running = c.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Errors.Add(e);
+                Debug.LogError(e.ToString());
+                running = false;
+            }
+            if (!running)
             {
                 Finish(c);
                 return;
