@@ -138,13 +138,33 @@ public class RunTests : GameTest
         Spawn(PoolType.Barrier_SlideUnder, 4f);
         G.Run("key down", "wait 1");
         Assert.False(G.Char.IsDead());
-        Spawn(PoolType.Barrier_SlideJump, 3.5f);
-        G.Run("key up", "wait 1");
+        Spawn(PoolType.Barrier_SlideJump, 4.5f);
+        G.Run("swipe up", "wait 1");
+        Assert.False(G.Char.IsDead());
+        Spawn(PoolType.Barrier_SlideJump, 5f);
+        G.Run("swipe down", "wait 1");
         Assert.False(G.Char.IsDead());
         Spawn(PoolType.Barrier_SlideUnder, 4f);
         G.Run("wait 1");
         Assert.True(G.Char.IsDead());
         Assert.True(G.Char.HasHitWall());
+    }
+
+    [Fact]
+    public void J7_TheAchievementFollowsTheTeamTotal()
+    {
+        foreach (Tuple<string, string> achievement in new[] { Tuple.Create("19", "1 sandalha"), Tuple.Create("20", "Roupas novas"), Tuple.Create("1000000", "Milionario") })
+        {
+            StartRun("Barrico", "FLAMENGO_TEAM_SCORE", achievement.Item1);
+            Spawn(PoolType.Coin, 4f);
+            G.Run("wait 1");
+            Spawn(PoolType.ManWall, 6f);
+            G.Run("wait 4");
+            if (G.Layout == LayoutScreen.Unlock) G.Run("click Unlock Exit_Callback");
+            string end = G.Run("wait 2");
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(end, "Conquista: "));
+            Assert.Contains("Conquista: " + achievement.Item2 + " |", end);
+        }
     }
 
     [Fact]
