@@ -208,12 +208,8 @@ public static class GameScene {
 		return gleba;
 	}
 	
-	static T Layout<T>(string name, Transform ui) where T : Component {
-		return SceneBuilder.Add<T>(name, ui);
-	}
-	
 	static InterfaceLayoutPickTeam PickTeam(Transform ui) {
-		InterfaceLayoutPickTeam layout = Layout<InterfaceLayoutPickTeam>("PickTeam", ui);
+		InterfaceLayoutPickTeam layout = SceneBuilder.Add<InterfaceLayoutPickTeam>("PickTeam", ui);
 		layout.pickTeamTweenPosition = SceneBuilder.Group("Teams", layout.transform);
 		Transform teams = layout.pickTeamTweenPosition.transform;
 		SceneBuilder.Label("Title", teams, "ESCOLHA SEU TIME");
@@ -227,7 +223,7 @@ public static class GameScene {
 	}
 	
 	static InterfaceLayoutHome Home(Transform ui, CharacterTeamController characterTeam) {
-		InterfaceLayoutHome layout = Layout<InterfaceLayoutHome>("Home", ui);
+		InterfaceLayoutHome layout = SceneBuilder.Add<InterfaceLayoutHome>("Home", ui);
 		Transform home = layout.transform;
 		
 		layout.playButtonTweener = SceneBuilder.Group("PlayButton", home);
@@ -313,7 +309,7 @@ public static class GameScene {
 	}
 	
 	static InterfaceLayoutGame GameLayout(Transform ui) {
-		InterfaceLayoutGame layout = Layout<InterfaceLayoutGame>("Game", ui);
+		InterfaceLayoutGame layout = SceneBuilder.Add<InterfaceLayoutGame>("Game", ui);
 		Transform game = layout.transform;
 		layout.pauseButtonTweener = SceneBuilder.Group("PauseButton", game);
 		SceneBuilder.Label("Label", layout.pauseButtonTweener.transform, "II");
@@ -339,7 +335,7 @@ public static class GameScene {
 	}
 	
 	static InterfaceLayoutEndGame EndGame(Transform ui) {
-		InterfaceLayoutEndGame layout = Layout<InterfaceLayoutEndGame>("End", ui);
+		InterfaceLayoutEndGame layout = SceneBuilder.Add<InterfaceLayoutEndGame>("End", ui);
 		layout.endLevelContainerTweener = SceneBuilder.Group("EndContainer", layout.transform);
 		Transform end = layout.endLevelContainerTweener.transform;
 		layout.scoreCoinsLabel = SceneBuilder.Label("RunCoins", end, "0");
@@ -365,14 +361,13 @@ public static class GameScene {
 		using(StreamReader reader = new StreamReader(typeof(GameScene).Assembly.GetManifestResourceStream("dicas.xml"))) {
 			layout.dicasXml = new TextAsset(reader.ReadToEnd());
 		}
-		layout.currentConquistaObject = null;
 		SceneBuilder.Fill(layout);
 		layout.currentConquistaObject = null;
 		return layout;
 	}
 	
 	static InterfaceLayoutRanking Ranking(Transform ui) {
-		InterfaceLayoutRanking layout = Layout<InterfaceLayoutRanking>("Ranking", ui);
+		InterfaceLayoutRanking layout = SceneBuilder.Add<InterfaceLayoutRanking>("Ranking", ui);
 		layout.rankingContainerTweener = SceneBuilder.Group("RankingContainer", layout.transform);
 		Transform container = layout.rankingContainerTweener.transform;
 		SceneBuilder.Label("Buttons", container, "JOGADORES · TIMES · MOEDAS · DISTANCIA · SAIR");
@@ -423,7 +418,7 @@ public static class GameScene {
 	}
 	
 	static InterfaceLayoutSettings Settings(Transform ui) {
-		InterfaceLayoutSettings layout = Layout<InterfaceLayoutSettings>("Settings", ui);
+		InterfaceLayoutSettings layout = SceneBuilder.Add<InterfaceLayoutSettings>("Settings", ui);
 		layout.settingsTweenPosition = SceneBuilder.Group("SettingsContainer", layout.transform);
 		Transform settings = layout.settingsTweenPosition.transform;
 		SceneBuilder.Label("Label", settings, "AJUSTES · SOM · GRAFICOS · VOLTAR");
@@ -434,7 +429,7 @@ public static class GameScene {
 	}
 	
 	static InterfaceUnlockLayout Unlock(Transform ui) {
-		InterfaceUnlockLayout layout = Layout<InterfaceUnlockLayout>("Unlock", ui);
+		InterfaceUnlockLayout layout = SceneBuilder.Add<InterfaceUnlockLayout>("Unlock", ui);
 		layout.showLayoutTweener = SceneBuilder.Group("UnlockContainer", layout.transform);
 		Transform unlock = layout.showLayoutTweener.transform;
 		SceneBuilder.Label("Title", unlock, "NOVO PERSONAGEM LIBERADO!");
@@ -446,7 +441,6 @@ public static class GameScene {
 			typeof(InterfaceUnlockLayout).GetField(characterName.ToLower() + "DescriptionLabel").SetValue(layout, SceneBuilder.Label(characterName + "Description", unlock, characterName + " agora joga pelo seu time!", false));
 		}
 		SceneBuilder.Label("Button", unlock, "OK");
-		layout.currentCharDescriptionLabel = null;
 		SceneBuilder.Fill(layout);
 		layout.currentCharDescriptionLabel = null;
 		return layout;

@@ -64,12 +64,6 @@ public static class SceneBuilder {
 		return sphere;
 	}
 	
-	public static AudioClip Clip(string name) {
-		AudioClip clip = new AudioClip();
-		clip.name = name;
-		return clip;
-	}
-	
 	// Every public field that is still empty gets a blank object, widget or asset of its type
 	public static void Fill(Component component) {
 		foreach(FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) {
@@ -84,8 +78,8 @@ public static class SceneBuilder {
 			} else if(typeof(Component).IsAssignableFrom(type)) {
 				GameObject go = Obj(field.Name, component.transform);
 				Component blank = go.AddComponent(type);
-				if(blank is Behaviour && blank is UITweener) {
-					((Behaviour)blank).enabled = false;
+				if(blank is UITweener) {
+					((UITweener)blank).enabled = false;
 				}
 				field.SetValue(component, blank);
 			} else if(type.IsClass && !type.IsArray && type != typeof(string) && type.GetConstructor(Type.EmptyTypes) != null) {
