@@ -58,6 +58,13 @@ public static class G
     public static LayoutScreen Layout { get { return Singleton<InterfaceController>.Instance.GetCurrentLayout(); } }
     public static CharController Char { get { return Singleton<CharController>.Instance; } }
 
+    /// <summary>A set-up step that calls the game directly, not through a button that shows.</summary>
+    public static void Call(string objectName, string method)
+    {
+        Player.Find(objectName).SendMessage(method);
+        Player.Frames(1);
+    }
+
     /// <summary>Back to the home screen, then a new save of its own with a team picked and Barrico chosen.</summary>
     public static void NewSave(string team, params string[] prefs)
     {
@@ -67,19 +74,21 @@ public static class G
             switch (Layout)
             {
                 case LayoutScreen.Game:
-                    if (Char.IsDead()) Run("wait 5"); else Run("click Game ExitGame_Callback");
+                    if (Char.IsDead()) Run("wait 5"); else Call("Game", "ExitGame_Callback");
                     break;
-                case LayoutScreen.End: Run("click End ExitGame_Callback"); break;
-                case LayoutScreen.Unlock: Run("click Unlock Exit_Callback"); break;
-                case LayoutScreen.Ranking: Run("click Ranking Exit_Callback"); break;
-                case LayoutScreen.Settings: Run("click Settings ExitScreen_Callback"); break;
-                default: Run("click PickTeam Return_Callback"); break;
+                case LayoutScreen.End: Call("End", "ExitGame_Callback"); break;
+                case LayoutScreen.Unlock: Call("Unlock", "Exit_Callback"); break;
+                case LayoutScreen.Ranking: Call("Ranking", "Exit_Callback"); break;
+                case LayoutScreen.Settings: Call("Settings", "ExitScreen_Callback"); break;
+                default: Call("PickTeam", "Return_Callback"); break;
             }
         }
         PlayerPrefs.Open(TempFile());
         PlayerPrefs.SetString("TEAMCHANGE_WARNING", "NOTIFIED");
         for (int i = 0; i + 1 < prefs.Length; i += 2) PlayerPrefs.SetInt(prefs[i], int.Parse(prefs[i + 1]));
-        Run("click CharacterTeamController ChangeTeam_" + team, "click CharacterTeamController ChangeCharacter_Barrico", "wait 1.5");
+        Call("CharacterTeamController", "ChangeTeam_" + team);
+        Call("CharacterTeamController", "ChangeCharacter_Barrico");
+        Run("wait 1.5");
         Host.SeedRandom(7);
         Host.Errors.Clear();
     }

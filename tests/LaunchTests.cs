@@ -14,7 +14,7 @@ public class LaunchTests
     public void J1_FirstLaunchShowsTheTeamPickerAndLaterLaunchesTheSavedHome()
     {
         string prefs = G.TempFile();
-        string first = G.PlayProcess(prefs, "wait 1", "wait 1.5", "wait 3", "click CharacterTeamController ChangeTeam_Flamengo", "click Home NextCharacterCallback", "wait 1");
+        string first = G.PlayProcess(prefs, "wait 1", "wait 1.5", "wait 3", "click Flamengo", "click >", "wait 1");
         string[] screens = first.Split("== ");
         Assert.StartsWith("Intro\nlabels: MIREVEL\n", screens[2]);
         Assert.Contains("CARREGANDO...", screens[3]);
@@ -35,12 +35,12 @@ public class LaunchTests
     {
         string prefs = G.TempFile();
         File.WriteAllText(prefs, "CURRENT_PLAYER_TEAM\tFlamengo\n");
-        string settings = Last(G.PlayProcess(prefs, "wait 6", "click Home ShowSettings_Callback", "wait 1",
-            "click Settings ToggleSound_Callback", "click Settings ToggleQuality_Callback", "wait 1"));
+        string settings = Last(G.PlayProcess(prefs, "wait 6", "click AJUSTES", "wait 1",
+            "click SOM", "click GRAFICOS", "wait 1"));
         Assert.Contains("sprites: som_desligado | graficos_baixos\n", settings);
         Assert.EndsWith("music: \n", settings);
 
-        string later = G.PlayProcess(prefs, "wait 6", "click Home ShowSettings_Callback", "wait 1", "click Settings ToggleSound_Callback", "click Settings ToggleQuality_Callback", "wait 1");
+        string later = G.PlayProcess(prefs, "wait 6", "click AJUSTES", "wait 1", "click SOM", "click GRAFICOS", "wait 1");
         string[] screens = later.Split("== ");
         Assert.StartsWith("Home\n", screens[2]);
         Assert.EndsWith("music: \n", screens[2]);

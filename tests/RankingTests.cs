@@ -22,7 +22,7 @@ public class RankingTests : GameTest
 
     static void CreateNick(string nick)
     {
-        G.Run("click Home ShowRanking_Callback", "wait 1", "type NickInput " + nick, "click Ranking CreateUser_Callback", "wait 4");
+        G.Run("click RANKING", "wait 1", "type NickInput " + nick, "click ENTRAR", "wait 4");
     }
 
     [Fact]
@@ -30,13 +30,13 @@ public class RankingTests : GameTest
     {
         G.NewSave("Flamengo", "FLAMENGO_TEAM_SCORE", "300", "ABC_TEAM_SCORE", "40", "TEAM_DISTANCE", "120");
         string nick = NewNick("maria");
-        string empty = G.Run("click Home ShowRanking_Callback", "wait 1", "type NickInput", "click Ranking CreateUser_Callback", "wait 1");
+        string empty = G.Run("click RANKING", "wait 1", "type NickInput", "click ENTRAR", "wait 1");
         Assert.Contains("CRIE SEU APELIDO", empty);
         Assert.Contains("sprites: button_login\n", empty);
 
-        CreateNick(nick);
+        G.Run("type NickInput " + nick, "click ENTRAR", "wait 4");
         Assert.True(RankingController.Instance.HasLogin());
-        string ranking = G.Run("click Ranking Exit_Callback", "wait 1", "click Home ShowRanking_Callback", "wait 2");
+        string ranking = G.Run("click SAIR", "wait 1", "click RANKING", "wait 2");
         Assert.DoesNotContain("CRIE SEU APELIDO", ranking);
         Assert.Equal("340", Listed(nick, false));
         InterfaceLayoutRanking layout = InterfaceController.Instance.layoutRanking;
@@ -44,16 +44,16 @@ public class RankingTests : GameTest
         Assert.Matches("^[1-9][0-9]*$", layout.currentPlayerPositionScoreLabel.text);
         Assert.Matches("^[1-9][0-9]*$", layout.currentPlayerPositionDistanceLabel.text);
 
-        ranking = G.Run("click Ranking SortPlayersByDistance_Callback", "wait 0.5");
+        ranking = G.Run("click DISTANCIA", "wait 0.5");
         Assert.Contains("| 120m", ranking);
         Assert.Equal("120m", Listed(nick, true));
         Assert.DoesNotContain("| 340 |", ranking);
 
-        ranking = G.Run("click Ranking ShowTeamRanking_Callback", "wait 0.5");
+        ranking = G.Run("click TIMES", "wait 0.5");
         Assert.Contains("escudo_flamengo", ranking);
         Assert.Contains("escudo_abc", ranking);
         Assert.DoesNotContain(nick.ToUpper(), ranking);
-        Assert.Contains(nick.ToUpper(), G.Run("click Ranking ShowPlayersRanking_Callback", "click Ranking SortPlayersByCoins_Callback", "wait 0.5"));
+        Assert.Contains(nick.ToUpper(), G.Run("click JOGADORES", "click MOEDAS", "wait 0.5"));
     }
 
     [Fact]
@@ -74,10 +74,10 @@ public class RankingTests : GameTest
         RankingController.Instance.static_host_url = "http://127.0.0.1:" + G.FreePort() + "/";
         try
         {
-            G.Run("type NickInput " + NewNick("ana"), "click Ranking CreateUser_Callback", "wait 2");
+            G.Run("type NickInput " + NewNick("ana"), "click ENTRAR", "wait 2");
             Assert.True(Shows("Sem conexao com a internet."));
             Assert.False(Shows("button_login"));
-            G.Run("click Home HideInternetWarning", "wait 1");
+            G.Run("click OK", "wait 1");
             Assert.False(Shows("Sem conexao com a internet."));
             Assert.True(Shows("button_login"));
         }
@@ -93,13 +93,13 @@ public class RankingTests : GameTest
         string nick = NewNick("pedro");
         G.NewSave("Flamengo");
         CreateNick(nick);
-        G.Run("click Ranking Exit_Callback", "wait 1");
+        G.Run("click SAIR", "wait 1");
         RunTests.Play("Barrico");
         for (int i = 0; i < 7; i++) RunTests.Spawn(PoolType.Coin, 4f + i);
         G.Run("wait 1.5");
         RunTests.Spawn(PoolType.ManWall, 6f);
         G.Run("wait 5");
-        string ranking = G.Run("click End ExitGame_Callback", "wait 1", "click Home ShowRanking_Callback", "wait 2");
+        string ranking = G.Run("click SAIR", "wait 1", "click RANKING", "wait 2");
         Assert.Contains(nick.ToUpper(), ranking);
         Assert.Equal("7", Listed(nick, false));
     }

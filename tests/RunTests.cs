@@ -62,7 +62,8 @@ public class RunTests : GameTest
 
     internal static void Play(string character)
     {
-        G.Run("click CharacterTeamController ChangeCharacter_" + character, "wait 1.5", "click Home PlayGame_Callback", "wait 3");
+        G.Call("CharacterTeamController", "ChangeCharacter_" + character);
+        G.Run("wait 1.5", "click JOGAR", "wait 3");
         PoolController.Instance.ReclameAllPools();
         G.Run("wait 2");
     }
@@ -160,7 +161,7 @@ public class RunTests : GameTest
             G.Run("wait 1");
             Spawn(PoolType.ManWall, 6f);
             G.Run("wait 4");
-            if (G.Layout == LayoutScreen.Unlock) G.Run("click Unlock Exit_Callback");
+            if (G.Layout == LayoutScreen.Unlock) G.Run("click OK");
             string end = G.Run("wait 2");
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(end, "Conquista: "));
             Assert.Contains("Conquista: " + achievement.Item2 + " |", end);
@@ -270,20 +271,20 @@ public class RunTests : GameTest
         Assert.Contains("NOVO PERSONAGEM LIBERADO! | BADU | 2x moedas | Badu agora joga pelo seu time!", unlock);
         Assert.True(PlayerPrefs.HasKey("BADU_Flamengo_UNLOCKED"));
 
-        string end = G.Run("click Unlock Exit_Callback", "wait 6");
+        string end = G.Run("click OK", "wait 6");
         Assert.Equal(LayoutScreen.End, G.Layout);
         Assert.Contains("12 | " + distance + " | 25010,00 | Conquista: Carro novo | DICA | ", end);
         Assert.Contains("jijo_20_porcento", end);
         Assert.Matches("DICA \\| [A-Z][^|]+\\. \\| JOGAR DE NOVO", end);
 
-        G.Run("click End RestartGame_Callback", "wait 2");
+        G.Run("click JOGAR DE NOVO", "wait 2");
         Assert.Equal(LayoutScreen.Game, G.Layout);
         Assert.True(LevelController.Instance.IsLevelStarted());
         Assert.Equal(0, ScoreController.Instance.ReturnCurrentTotalCoins());
         Spawn(PoolType.ManWall, 6f);
         G.Run("wait 4");
         Assert.Equal(LayoutScreen.Unlock, G.Layout);
-        string home = G.Run("click Unlock Exit_Callback", "wait 1", "click End ExitGame_Callback", "wait 2");
+        string home = G.Run("click OK", "wait 1", "click SAIR", "wait 2");
         Assert.Equal(LayoutScreen.Home, G.Layout);
         Assert.Contains("JOGAR | 25012 | " + distance + "m", home);
     }

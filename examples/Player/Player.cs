@@ -1,5 +1,6 @@
 // The engine player's part, and no more: it registers the game's two scenes, loads Intro, and runs the
-// frame loop on commands typed on standard input, one a line; after each it prints what the screen shows.
+// frame loop on commands typed on standard input, one a line (a click presses the button that shows with that
+// label); after each it prints what the screen shows.
 //   dotnet run --project examples/Player -- [--prefs FILE] [--ranking URL]
 using System;
 using System.Collections.Generic;
@@ -71,7 +72,7 @@ public static class Player
                 Frames(30);
                 break;
             case "click":
-                Find(words[1]).SendMessage(words[2]);
+                Click(command.Substring(6));
                 Frames(1);
                 break;
             case "type":
@@ -103,6 +104,22 @@ public static class Player
                 Frames(1);
             }
         }
+    }
+
+    // A press of the button whose label reads text among those that show, where its collider, if any, is on
+    static void Click(string text)
+    {
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
+        {
+            UILabel label = (UILabel)o;
+            UIButton button = NGUITools.FindInParents<UIButton>(label.transform);
+            if (button == null || label.text != text || !Visible(label)) continue;
+            Collider collider = button.GetComponent<Collider>();
+            if (collider != null && !collider.enabled) continue;
+            button.gameObject.SendMessage("OnClick");
+            return;
+        }
+        throw new ArgumentException("no button " + text);
     }
 
     public static GameObject Find(string name)

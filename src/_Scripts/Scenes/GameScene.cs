@@ -108,7 +108,7 @@ public static class GameScene {
 		// Interface
 		Transform ui = SceneBuilder.Obj("UIRoot", null, new Vector3(0f, -10000f, 0f)).transform;
 		InterfaceController interfaceController = SceneBuilder.Add<InterfaceController>("InterfaceController", controllers);
-		interfaceController.layoutPickTeam = PickTeam(ui);
+		interfaceController.layoutPickTeam = PickTeam(ui, characterTeam);
 		interfaceController.layoutHome = Home(ui, characterTeam);
 		interfaceController.layoutGame = GameLayout(ui);
 		interfaceController.layoutEndGame = EndGame(ui);
@@ -208,16 +208,16 @@ public static class GameScene {
 		return gleba;
 	}
 	
-	static InterfaceLayoutPickTeam PickTeam(Transform ui) {
+	static InterfaceLayoutPickTeam PickTeam(Transform ui, CharacterTeamController characterTeam) {
 		InterfaceLayoutPickTeam layout = SceneBuilder.Add<InterfaceLayoutPickTeam>("PickTeam", ui);
 		layout.pickTeamTweenPosition = SceneBuilder.Group("Teams", layout.transform);
 		Transform teams = layout.pickTeamTweenPosition.transform;
 		SceneBuilder.Label("Title", teams, "ESCOLHA SEU TIME");
 		foreach(string team in teamNames) {
-			SceneBuilder.Label(team, teams, team);
+			SceneBuilder.Button(team, teams, team, characterTeam, "ChangeTeam_" + team);
 		}
-		layout.returnButton = SceneBuilder.Obj("ReturnButton", teams, "Untagged", false);
-		SceneBuilder.Label("Label", layout.returnButton.transform, "VOLTAR");
+		layout.returnButton = SceneBuilder.Button("ReturnButton", teams, "VOLTAR", layout, "Return_Callback").gameObject;
+		layout.returnButton.SetActive(false);
 		SceneBuilder.Fill(layout);
 		return layout;
 	}
@@ -228,9 +228,8 @@ public static class GameScene {
 		
 		layout.playButtonTweener = SceneBuilder.Group("PlayButton", home);
 		Transform play = layout.playButtonTweener.transform;
-		SceneBuilder.Label("Label", play, "JOGAR");
-		layout.buttonPlaySprite = play.gameObject.AddComponent<UIButton>();
-		SceneBuilder.Box(play.gameObject, Vector3.zero, new Vector3(200f, 80f, 1f), false);
+		layout.buttonPlaySprite = SceneBuilder.Button("Button", play, "JOGAR", layout, "PlayGame_Callback", "button_play");
+		SceneBuilder.Box(layout.buttonPlaySprite.gameObject, Vector3.zero, new Vector3(200f, 80f, 1f), false);
 		characterTeam.jogarButton = layout.buttonPlaySprite;
 		layout.lockedSprite = SceneBuilder.Sprite("Locked", play, "cadeado", false);
 		layout.lockedValueLabel = SceneBuilder.Label("LockedValue", play, "", false);
@@ -240,7 +239,10 @@ public static class GameScene {
 		layout.scoreTotalCoinsLabel = SceneBuilder.Label("TotalCoins", score, "0");
 		layout.bestDistanceLabel = SceneBuilder.Label("BestDistance", score, "0m");
 		layout.currentSelectedTeamSprite = SceneBuilder.Sprite("TeamCrest", score);
-		SceneBuilder.Label("Buttons", score, "RANKING · AJUSTES · TIME · INFO");
+		SceneBuilder.Button("RankingButton", score, "RANKING", layout, "ShowRanking_Callback");
+		SceneBuilder.Button("SettingsButton", score, "AJUSTES", layout, "ShowSettings_Callback");
+		SceneBuilder.Button("TeamButton", score, "TIME", layout, "ChangeTeam_Callback");
+		SceneBuilder.Button("InfoButton", score, "INFO", layout, "ShowCurrentCharInfo_Callback");
 		
 		layout.charSelectionTweener = SceneBuilder.Group("Characters", home);
 		Transform characters = layout.charSelectionTweener.transform;
@@ -262,15 +264,16 @@ public static class GameScene {
 		}
 		
 		layout.nextCharacterTweener = SceneBuilder.Group("NextCharacter", home, 0.3f);
-		SceneBuilder.Label("Label", layout.nextCharacterTweener.transform, ">");
+		SceneBuilder.Button("Button", layout.nextCharacterTweener.transform, ">", layout, "NextCharacterCallback");
 		layout.previousCharacterTweener = SceneBuilder.Group("PreviousCharacter", home, 0.3f);
-		SceneBuilder.Label("Label", layout.previousCharacterTweener.transform, "<");
+		SceneBuilder.Button("Button", layout.previousCharacterTweener.transform, "<", layout, "PreviousCharacterCallback");
 		
-		layout.changeTeamWarningTweener = Warning("ChangeTeamWarning", home, "Trocar de time? Voce joga com os personagens liberados do novo time. · SIM · NAO");
+		layout.changeTeamWarningTweener = Warning("ChangeTeamWarning", layout, "Trocar de time? Voce joga com os personagens liberados do novo time.",
+			"SIM", "ShowChangeTeamWarning_ConfirmCallback", "NAO", "ShowChangeTeamWarning_CancelCallback");
 		layout.changeTeamWarning = SceneBuilder.Sprite("Sprite", layout.changeTeamWarningTweener.transform, "aviso_troca_time", false);
-		layout.characterBlockedTweener = Warning("BlockedWarning", home, "Este personagem nao joga pelo seu time. · OK");
-		layout.noInternetTweener = Warning("NoInternetWarning", home, "Sem conexao com a internet. · OK");
-		layout.characterLockedTweener = Warning("LockedWarning", home, "Personagem bloqueado! Junte moedas para o seu time e libere. · OK");
+		layout.characterBlockedTweener = Warning("BlockedWarning", layout, "Este personagem nao joga pelo seu time.", "OK", "HideBlockedCharacterWarning");
+		layout.noInternetTweener = Warning("NoInternetWarning", layout, "Sem conexao com a internet.", "OK", "HideInternetWarning");
+		layout.characterLockedTweener = Warning("LockedWarning", layout, "Personagem bloqueado! Junte moedas para o seu time e libere.", "OK", "CharacterLockedWarning_Callback");
 		
 		// Character info panel, with the descriptions that CharacterTeamController switches
 		layout.currentCharInfoTweener = SceneBuilder.Group("CharacterInfo", home);
@@ -302,9 +305,13 @@ public static class GameScene {
 		return layout;
 	}
 	
-	static TweenPosition Warning(string name, Transform parent, string text) {
-		TweenPosition warning = SceneBuilder.Group(name, parent, 0.7f);
+	// A warning of the home screen and its buttons, by label and handler
+	static TweenPosition Warning(string name, InterfaceLayoutHome layout, string text, params string[] buttons) {
+		TweenPosition warning = SceneBuilder.Group(name, layout.transform, 0.7f);
 		SceneBuilder.Label("Label", warning.transform, text);
+		for(int i = 0; i + 1 < buttons.Length; i += 2) {
+			SceneBuilder.Button(buttons[i], warning.transform, buttons[i], layout, buttons[i + 1]);
+		}
 		return warning;
 	}
 	
@@ -312,12 +319,15 @@ public static class GameScene {
 		InterfaceLayoutGame layout = SceneBuilder.Add<InterfaceLayoutGame>("Game", ui);
 		Transform game = layout.transform;
 		layout.pauseButtonTweener = SceneBuilder.Group("PauseButton", game);
-		SceneBuilder.Label("Label", layout.pauseButtonTweener.transform, "II");
+		SceneBuilder.Button("Button", layout.pauseButtonTweener.transform, "II", layout, "PauseGame_Callback");
 		layout.scoreStatsTweener = SceneBuilder.Group("Stats", game);
 		layout.statsTotalCoinsLabel = SceneBuilder.Label("Coins", layout.scoreStatsTweener.transform, "0");
 		layout.statsTotalDistanceLabel = SceneBuilder.Label("Distance", layout.scoreStatsTweener.transform, "0m");
 		layout.pauseLayoutContainerTweener = SceneBuilder.Group("PauseMenu", game, 0.3f);
-		SceneBuilder.Label("Label", layout.pauseLayoutContainerTweener.transform, "PAUSA · CONTINUAR · SAIR");
+		Transform pause = layout.pauseLayoutContainerTweener.transform;
+		SceneBuilder.Label("Title", pause, "PAUSA");
+		SceneBuilder.Button("ResumeButton", pause, "CONTINUAR", layout, "ResumeGame_Callback");
+		SceneBuilder.Button("ExitButton", pause, "SAIR", layout, "ExitGame_Callback");
 		layout.specialTweener = SceneBuilder.Group("SpecialBar", game, 0.3f);
 		Transform special = layout.specialTweener.transform;
 		layout.filledSprited = SceneBuilder.Sprite("Fill", special, "special_bar");
@@ -357,7 +367,8 @@ public static class GameScene {
 		}
 		layout.dicasTituloLabel = SceneBuilder.Label("TipTitle", end, "DICA");
 		layout.dicasTextoLabel = SceneBuilder.Label("TipText", end, "");
-		SceneBuilder.Label("Buttons", end, "JOGAR DE NOVO · SAIR");
+		SceneBuilder.Button("RestartButton", end, "JOGAR DE NOVO", layout, "RestartGame_Callback");
+		SceneBuilder.Button("ExitButton", end, "SAIR", layout, "ExitGame_Callback");
 		using(StreamReader reader = new StreamReader(typeof(GameScene).Assembly.GetManifestResourceStream("dicas.xml"))) {
 			layout.dicasXml = new TextAsset(reader.ReadToEnd());
 		}
@@ -370,10 +381,14 @@ public static class GameScene {
 		InterfaceLayoutRanking layout = SceneBuilder.Add<InterfaceLayoutRanking>("Ranking", ui);
 		layout.rankingContainerTweener = SceneBuilder.Group("RankingContainer", layout.transform);
 		Transform container = layout.rankingContainerTweener.transform;
-		SceneBuilder.Label("Buttons", container, "JOGADORES · TIMES · MOEDAS · DISTANCIA · SAIR");
+		layout.playerListButton = SceneBuilder.Button("PlayersButton", container, "JOGADORES", layout, "ShowPlayersRanking_Callback", "button_ranking_jogadores_on");
+		layout.teamListButton = SceneBuilder.Button("TeamsButton", container, "TIMES", layout, "ShowTeamRanking_Callback", "button_ranking_time_off");
+		SceneBuilder.Button("ExitButton", container, "SAIR", layout, "Exit_Callback");
 		layout.loadingRankingSprite = SceneBuilder.Sprite("Loading", container, "loading", false);
 		
 		layout.playersListObject = SceneBuilder.Obj("Players", container);
+		layout.rankingPlayerScoreButton = SceneBuilder.Button("CoinsButton", layout.playersListObject.transform, "MOEDAS", layout, "SortPlayersByCoins_Callback", "button_score");
+		layout.rankingPlayerDistanceButton = SceneBuilder.Button("DistanceButton", layout.playersListObject.transform, "DISTANCIA", layout, "SortPlayersByDistance_Callback", "button_distancia_disabled");
 		layout.playerCoinListObject = SceneBuilder.Obj("ByCoins", layout.playersListObject.transform);
 		layout.rankingScoreNickList = Labels("Nick", layout.playerCoinListObject.transform, 10);
 		layout.rankingScoreValueList = Labels("Coins", layout.playerCoinListObject.transform, 10);
@@ -401,10 +416,11 @@ public static class GameScene {
 		Transform createUser = layout.createUserTweener.transform;
 		SceneBuilder.Label("Title", createUser, "CRIE SEU APELIDO");
 		layout.createNickInput = SceneBuilder.Label("NickInput", createUser, "");
-		layout.loginButtonSprite = SceneBuilder.Sprite("LoginButton", createUser, "button_login");
+		layout.loginButtonSprite = SceneBuilder.Button("LoginButton", createUser, "ENTRAR", layout, "CreateUser_Callback", "button_login").GetComponent<UISprite>();
 		layout.loadingLoginSprite = SceneBuilder.Sprite("LoadingLogin", createUser, "loading", false);
 		layout.serverErrorSprite = SceneBuilder.Sprite("ServerError", createUser, "", false);
 		layout.serverErrorTextLabel = SceneBuilder.Label("ServerErrorText", createUser, "", false);
+		SceneBuilder.Button("ExitButton", createUser, "SAIR", layout, "Exit_Callback");
 		SceneBuilder.Fill(layout);
 		return layout;
 	}
@@ -421,7 +437,10 @@ public static class GameScene {
 		InterfaceLayoutSettings layout = SceneBuilder.Add<InterfaceLayoutSettings>("Settings", ui);
 		layout.settingsTweenPosition = SceneBuilder.Group("SettingsContainer", layout.transform);
 		Transform settings = layout.settingsTweenPosition.transform;
-		SceneBuilder.Label("Label", settings, "AJUSTES · SOM · GRAFICOS · VOLTAR");
+		SceneBuilder.Label("Title", settings, "AJUSTES");
+		SceneBuilder.Button("SoundButton", settings, "SOM", layout, "ToggleSound_Callback");
+		SceneBuilder.Button("QualityButton", settings, "GRAFICOS", layout, "ToggleQuality_Callback");
+		SceneBuilder.Button("ReturnButton", settings, "VOLTAR", layout, "ExitScreen_Callback");
 		layout.audioOffToggle = SceneBuilder.Sprite("AudioOff", settings, "som_desligado", false);
 		layout.graphicOffToggle = SceneBuilder.Sprite("GraphicOff", settings, "graficos_baixos", false);
 		SceneBuilder.Fill(layout);
@@ -440,7 +459,7 @@ public static class GameScene {
 			string characterName = characterNames[i];
 			typeof(InterfaceUnlockLayout).GetField(characterName.ToLower() + "DescriptionLabel").SetValue(layout, SceneBuilder.Label(characterName + "Description", unlock, characterName + " agora joga pelo seu time!", false));
 		}
-		SceneBuilder.Label("Button", unlock, "OK");
+		SceneBuilder.Button("Button", unlock, "OK", layout, "Exit_Callback");
 		SceneBuilder.Fill(layout);
 		layout.currentCharDescriptionLabel = null;
 		return layout;

@@ -37,6 +37,17 @@ public static class SceneBuilder {
 		return sprite;
 	}
 	
+	// A button that calls the target's method when pressed, with the label that it shows and the sprite, if any, that the code switches
+	public static UIButton Button(string name, Transform parent, string text, MonoBehaviour target, string method, string spriteName = null) {
+		UIButton button = Add<UIButton>(name, parent);
+		button.onClick.Add(new EventDelegate(target, method));
+		if(spriteName != null) {
+			button.gameObject.AddComponent<UISprite>().spriteName = spriteName;
+		}
+		Label("Label", button.transform, text);
+		return button;
+	}
+	
 	// A group of widgets that slides in from off screen when its tweener plays forward
 	public static TweenPosition Group(string name, Transform parent, float duration = 0.5f) {
 		TweenPosition tween = Add<TweenPosition>(name, parent);

@@ -1,6 +1,7 @@
 // Stand-in for NGUI, the game's interface library: widgets that hold their text, sprite and colour,
 // tweeners that move their factor over time (on unscaled time, so they run while the game is paused),
-// the character carousel's scroll view, centring and spring.
+// buttons that call their onClick when pressed, the character carousel's scroll view, centring and spring.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UITweener : MonoBehaviour
@@ -103,7 +104,37 @@ public class UIProgressBar : UIWidget
 
 public class UIButton : MonoBehaviour
 {
-    public string normalSprite = string.Empty;
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+
+    /// <summary>The sprite that the button shows: the spriteName of the UISprite on its own object.</summary>
+    public string normalSprite
+    {
+        get { return GetComponent<UISprite>().spriteName; }
+        set { GetComponent<UISprite>().spriteName = value; }
+    }
+
+    // A press, as the interface camera sends it to the object under the finger
+    void OnClick()
+    {
+        foreach (EventDelegate callback in onClick) callback.Execute();
+    }
+}
+
+public class EventDelegate
+{
+    readonly MonoBehaviour target;
+    readonly string methodName;
+
+    public EventDelegate(MonoBehaviour target, string methodName)
+    {
+        this.target = target;
+        this.methodName = methodName;
+    }
+
+    public void Execute()
+    {
+        target.gameObject.SendMessage(methodName);
+    }
 }
 
 public class UIScrollView : MonoBehaviour
