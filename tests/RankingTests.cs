@@ -33,6 +33,7 @@ public class RankingTests : GameTest
         string empty = G.Run("click RANKING", "wait 1", "type NickInput", "click ENTRAR", "wait 1");
         Assert.Contains("CRIE SEU APELIDO", empty);
         Assert.Contains("sprites: button_login\n", empty);
+        Assert.DoesNotContain("ja esta em uso", empty);
 
         G.Run("type NickInput " + nick, "click ENTRAR", "wait 4");
         Assert.True(RankingController.Instance.HasLogin());

@@ -53,6 +53,19 @@ public class RunTests : GameTest
         else if (lane < 1 && !danger[lane + 2]) Player.Run("key right");
     }
 
+    // The highest the player rises in a jump
+    static float JumpPeak()
+    {
+        Player.Run("key up");
+        float peak = 0f;
+        for (int frame = 0; frame < 90; frame++)
+        {
+            peak = Math.Max(peak, G.Char.transform.position.y);
+            Player.Frames(1);
+        }
+        return peak;
+    }
+
     // A run on a track cleared of the first chunks, so that only what a test lays is in the way
     internal static void StartRun(string character, params string[] prefs)
     {
@@ -181,6 +194,7 @@ public class RunTests : GameTest
             Tuple.Create(level.blockerSpecialObject, GameSpecial.Escudo, "special_escudo"),
             Tuple.Create(level.twoXSpecialObject, GameSpecial.DoubleCoin, "special_2x")
         };
+        float plainJump = JumpPeak();
         foreach (Tuple<GameObject, GameSpecial, string> pickup in pickups)
         {
             // the HUD picks its icon when the bar shows, so each special here starts from none
@@ -191,8 +205,16 @@ public class RunTests : GameTest
             Assert.Equal(pickup.Item2, specials.GetCurrentGameSpecial());
             Assert.Contains("special_bar | " + pickup.Item3, screen);
             Assert.False(pickup.Item1.activeSelf);
+            if (pickup.Item2 == GameSpecial.DoubleJump)
+            {
+                // the run springs and the jump rises higher
+                Assert.Equal(1.1f, G.Char.GetRunSpeed(), 3);
+                Assert.True(JumpPeak() > plainJump + 1f);
+            }
+            if (pickup.Item2 == GameSpecial.SlowTime) Assert.InRange(Time.timeScale, 0.4f, 0.7f);
         }
-        // the slow time has ended, the 2x is on
+        // the high jump and the slow time have ended, the 2x is on
+        Assert.Equal(1f, G.Char.GetRunSpeed());
         Assert.Equal(1f, Time.timeScale);
         int coins = ScoreController.Instance.ReturnCurrentTotalCoins();
         Spawn(PoolType.Coin, 5f);
@@ -273,7 +295,7 @@ public class RunTests : GameTest
 
         string end = G.Run("click OK", "wait 6");
         Assert.Equal(LayoutScreen.End, G.Layout);
-        Assert.Contains("12 | " + distance + " | 25010,00 | Conquista: Carro novo | DICA | ", end);
+        Assert.Contains("12 | " + distance + " | 25012,00 | Conquista: Carro novo | DICA | ", end);
         Assert.Contains("jijo_20_porcento", end);
         Assert.Matches("DICA \\| [A-Z][^|]+\\. \\| JOGAR DE NOVO", end);
 

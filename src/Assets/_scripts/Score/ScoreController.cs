@@ -51,13 +51,13 @@ public class ScoreController : Singleton<ScoreController>
     public void UpdateScoreAndDistance()
     {
         int score   = Singleton<CharacterTeamController>.Instance.GetCurrentTeamScore();
-        totalCoins  = score + currentCoinTotal;
 
         if ( Singleton<CharacterTeamController>.Instance.GetCurrentCharacter() == Character.Jijo )
         {
             float extraScore    = currentCoinTotal * 0.20f;
             currentCoinTotal    += (int)extraScore;
         }
+        totalCoins  = score + currentCoinTotal;
 
         Singleton<CharacterTeamController>.Instance.AddCurrentTeamScore( currentCoinTotal ); 
 
