@@ -170,6 +170,48 @@ public static class Player
             + "labels: " + string.Join(" | ", labels) + "\n"
             + "sprites: " + string.Join(" | ", sprites) + "\n"
             + "overlay: " + string.Join(" | ", Host.GuiLabels) + "\n"
-            + "music: " + string.Join(" | ", sounds);
+            + "music: " + string.Join(" | ", sounds)
+            + (ui != null && ui.GetCurrentLayout() == LayoutScreen.Game ? Track() : string.Empty);
+    }
+
+    static readonly string[] TrackTags = {
+        "Tag_GameCoin", "Tag_GameWall", "Tag_GameWallSlide", "Tag_Ball", "Tag_Special_Jump", "Tag_Special_Magnet",
+        "Tag_Special_Slowdown", "Tag_Special_2x", "Tag_Special_Blocker"
+    };
+
+    // The renderer's plain stand-in for a run: the player, and what the level has laid in each lane up to 40 ahead
+    static string Track()
+    {
+        CharController player = Singleton<CharController>.Instance;
+        string state = player.IsDead() ? "dead" : player.IsSliding() ? "slides" : !player.IsGrounded() ? "in the air" : "runs";
+        // The run's direction, the lanes' right, and a point of the middle lane (the level is 564 x 944)
+        Vector3 forward = Vector3.forward;
+        Vector3 middle = Vector3.zero;
+        switch (player.GetCurrentLevelDirection())
+        {
+            case LevelDirection.ForwardX: forward = Vector3.right; middle = new Vector3(0f, 0f, 944f); break;
+            case LevelDirection.NegativeZ: forward = Vector3.back; middle = new Vector3(564f, 0f, 0f); break;
+            case LevelDirection.NegativeX: forward = Vector3.left; break;
+        }
+        Vector3 right = new Vector3(forward.z, 0f, -forward.x);
+        SortedList<float, string>[] lanes = { new SortedList<float, string>(), new SortedList<float, string>(), new SortedList<float, string>() };
+        foreach (string tag in TrackTags)
+        {
+            foreach (GameObject go in GameObject.FindGameObjectsWithTag(tag))
+            {
+                Vector3 position = go.transform.position;
+                float ahead = Dot(position - player.transform.position, forward);
+                int lane = (int)Math.Round(Dot(position - middle, right) / 5f) + 1;
+                if (ahead < 0f || ahead > 40f || lane < 0 || lane > 2 || lanes[lane].ContainsKey(ahead)) continue;
+                lanes[lane].Add(ahead, go.name.Split('(')[0] + " " + (int)Math.Round(ahead));
+            }
+        }
+        return "\nplayer: " + player.GetCurrentLane() + ", " + state + "\nahead: Left: " + string.Join(", ", lanes[0].Values)
+            + " | Middle: " + string.Join(", ", lanes[1].Values) + " | Right: " + string.Join(", ", lanes[2].Values);
+    }
+
+    static float Dot(Vector3 a, Vector3 b)
+    {
+        return a.x * b.x + a.y * b.y + a.z * b.z;
     }
 }
