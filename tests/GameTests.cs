@@ -41,6 +41,13 @@ public class GameTests : GameTest
         Assert.Equal(Character.Zoio, CharacterTeamController.Instance.GetCurrentCharacter());
         G.Run("click TIME", "wait 1", "click Figueirense", "wait 1");
         Assert.Equal(Character.Barrico, CharacterTeamController.Instance.GetCurrentCharacter());
+
+        // a character unlocked by the old team's score is locked at once for a new team without it
+        PlayerPrefs.SetInt("FIGUEIRENSE_TEAM_SCORE", 1200);
+        G.Call("CharacterTeamController", "ChangeCharacter_Badu");
+        Assert.False(CharacterTeamController.Instance.IsCurrentCharacterLocked());
+        G.Run("click TIME", "wait 1", "click Vitoria");
+        Assert.True(CharacterTeamController.Instance.IsCurrentCharacterLocked());
     }
 
     [Fact]

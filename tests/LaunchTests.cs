@@ -21,11 +21,13 @@ public class LaunchTests
         Assert.StartsWith("PickTeam\nlabels: ESCOLHA SEU TIME", screens[4]);
 
         File.AppendAllText(prefs, "FLAMENGO_TEAM_SCORE\t1200\nTEAM_DISTANCE\t350\n");
-        string later = Last(G.PlayProcess(prefs, "wait 6"));
+        // the saved team's score unlocks the saved character from the first screen on
+        string launch = G.PlayProcess(prefs, Enumerable.Repeat("wait 0.25", 24).ToArray());
+        Assert.DoesNotContain("$1000", launch);
+        string later = Last(launch);
         Assert.StartsWith("== Home\n", later);
         Assert.Contains("JOGAR | 1200 | 350m", later);
         Assert.Contains("| Badu |", later);
-        Assert.DoesNotContain("$1000", later);
         Assert.Contains("escudo_flamengo", later);
         Assert.Contains("music: soundtrackMenu", later);
     }

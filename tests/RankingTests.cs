@@ -28,7 +28,7 @@ public class RankingTests : GameTest
     [Fact]
     public void J9_ANewNickPostsTheLocalTeamScoresAndShowsTheRanking()
     {
-        G.NewSave("Flamengo", "FLAMENGO_TEAM_SCORE", "300", "ABC_TEAM_SCORE", "40", "TEAM_DISTANCE", "120");
+        G.NewSave("Flamengo", "FLAMENGO_TEAM_SCORE", "300", "ABC_TEAM_SCORE", "40", "AMARELO_TEAM_SCORE", "5", "TEAM_DISTANCE", "120");
         string nick = NewNick("maria");
         string empty = G.Run("click RANKING", "wait 1", "type NickInput", "click ENTRAR", "wait 1");
         Assert.Contains("CRIE SEU APELIDO", empty);
@@ -39,7 +39,7 @@ public class RankingTests : GameTest
         Assert.True(RankingController.Instance.HasLogin());
         string ranking = G.Run("click SAIR", "wait 1", "click RANKING", "wait 2");
         Assert.DoesNotContain("CRIE SEU APELIDO", ranking);
-        Assert.Equal("340", Listed(nick, false));
+        Assert.Equal("345", Listed(nick, false));
         InterfaceLayoutRanking layout = InterfaceController.Instance.layoutRanking;
         Assert.Equal(nick, layout.currentPlayerNickScore.text);
         Assert.Matches("^[1-9][0-9]*$", layout.currentPlayerPositionScoreLabel.text);
@@ -48,7 +48,7 @@ public class RankingTests : GameTest
         ranking = G.Run("click DISTANCIA", "wait 0.5");
         Assert.Contains("| 120m", ranking);
         Assert.Equal("120m", Listed(nick, true));
-        Assert.DoesNotContain("| 340 |", ranking);
+        Assert.DoesNotContain("| 345 |", ranking);
 
         ranking = G.Run("click TIMES", "wait 0.5");
         Assert.Contains("escudo_flamengo", ranking);
@@ -64,6 +64,19 @@ public class RankingTests : GameTest
         G.NewSave("Flamengo");
         CreateNick(nick);
         Assert.True(RankingController.Instance.HasLogin());
+        string url = RankingController.Instance.static_host_url;
+        RankingController.Instance.static_host_url = "http://127.0.0.1:" + G.FreePort() + "/";
+        try
+        {
+            // with no server the ranking still opens, its lists as they were
+            G.Run("click SAIR", "wait 1", "click RANKING", "wait 2");
+            Assert.Empty(Host.Errors);
+            Assert.Equal(LayoutScreen.Ranking, G.Layout);
+        }
+        finally
+        {
+            RankingController.Instance.static_host_url = url;
+        }
 
         G.NewSave("Flamengo");
         CreateNick(nick);
@@ -71,7 +84,6 @@ public class RankingTests : GameTest
         Assert.True(Shows("O apelido " + nick + " ja esta em uso"));
         Assert.True(Shows("button_login"));
 
-        string url = RankingController.Instance.static_host_url;
         RankingController.Instance.static_host_url = "http://127.0.0.1:" + G.FreePort() + "/";
         try
         {

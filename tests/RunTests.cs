@@ -122,6 +122,16 @@ public class RunTests : GameTest
         G.Run("wait 0.5");
         Assert.Equal(Lane.Middle, G.Char.GetCurrentLane());
         Assert.False(G.Char.IsDead());
+        // from the right lane, a bump into the middle one sends the player back to the right
+        G.Run("key right", "wait 1");
+        Spawn(PoolType.Container, 2f, -1);
+        G.Run("key left");
+        Drive(() => G.Char.ReturnCollisionSide() != CollisionSide.Null, 0.5f);
+        Assert.Equal(CollisionSide.Left, G.Char.ReturnCollisionSide());
+        G.Run("wait 0.5");
+        Assert.Equal(Lane.Right, G.Char.GetCurrentLane());
+        G.Run("wait 1", "key left", "wait 0.5");
+        Assert.False(G.Char.IsDead());
 
         Drive(() => G.Char.GetCurrentLevelDirection() == LevelDirection.ForwardX || G.Char.IsDead(), 120f);
         Assert.False(G.Char.IsDead());
@@ -228,8 +238,12 @@ public class RunTests : GameTest
         Assert.False(specials.has2xSpecial);
         Assert.DoesNotContain("special_bar", G.Run("wait 1"));
 
+        // muted, the magnet's sound stays off
+        G.Call("Settings", "ToggleSound_Callback");
         G.Ahead(level.magnetSpecialObject, 5f);
-        G.Run("wait 1");
+        string muted = G.Run("wait 1");
+        G.Call("Settings", "ToggleSound_Callback");
+        Assert.DoesNotContain("audioSpecialMagnet", muted);
         Assert.True(specials.magnetColliderObject.activeSelf);
         GameObject far = Spawn(PoolType.Coin, 9f, 1);
         G.Run("wait 0.3");

@@ -93,8 +93,8 @@ public class CharacterTeamController : Singleton<CharacterTeamController>
 		this.currentCharSpecialDescription = this.baduSpecialDescription;
 		this.currentCharacterCameraOffset = Vector3.zero;
 		this.isCurrentCharacterLocked = false;
-		this.ChangeCharacter(this.GetCurrentPlayerCharacter());
 		this.currentCharacterTeam = GetCurrentPlayerTeam();
+		this.ChangeCharacter(this.GetCurrentPlayerCharacter());
 		this.EnableCurrentCharacter();
 		this.SetCurrentCharacterTeamShirt();
 		this.SetCurrentCharacterInformation();
@@ -323,6 +323,7 @@ public class CharacterTeamController : Singleton<CharacterTeamController>
 		}
 		// ----------- //
 		CameraController.Instance.SetCameraOffsetPosition(this.characterCameraOffset);
+		this.currentCharacterCameraOffset = this.characterCameraOffset;
 		this.currentCharacter = character;
 		if(this.currentCharacter == Character.Barrico) {
 			InterfaceController.Instance.layoutHome.previousCharacterTweener.PlayReverse();
@@ -643,6 +644,7 @@ public class CharacterTeamController : Singleton<CharacterTeamController>
 			}
 		}
 		// ---------------------- //
+		this.CheckLockedCharacter();
 		this.SetCurrentCharacterTeamShirt();
 		AnimationController.Instance.PlayNewShirt();
 		InterfaceController.Instance.ShowLayout(LayoutScreen.Home);

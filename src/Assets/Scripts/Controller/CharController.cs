@@ -115,6 +115,7 @@ public class CharController : Singleton<CharController>
 		currentPlayerInput = InputDirection.Null;
 		turnTime = 0f;
 		levelDirectionAngle = 0f;
+		playerCurrentAngleDirection = Vector3.zero;
 		curveTurnCurrentObjects = null;
 		runSpeed = 0f;
 		currentLevelSpeed = 0f;
@@ -728,7 +729,7 @@ public class CharController : Singleton<CharController>
 		{
 			return;
 		}
-		if (!checkSideCollision && isGrounded)
+		if (side == CollisionSide.Right && !checkSideCollision && isGrounded)
 		{
 			currentLane = Lane.Left;
 			checkSideCollision = true;

@@ -156,7 +156,7 @@ public class PoolObjectController
     {
         PoolObject po = go.GetComponent<PoolObject>();
 
-        if ( po == null || po.poolType != this.poolType )
+        if ( po == null || po.poolType != this.poolType || Pool.Contains( go ) )
         {
             return;
         }

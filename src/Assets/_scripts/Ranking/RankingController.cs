@@ -62,6 +62,12 @@ public class RankingController : Singleton<RankingController>
 
         Singleton<InterfaceController>.Instance.layoutRanking.HideRankingLoading();
 
+        //in case of internet error
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            yield break;
+        }
+
         //resultNode
         XmlDocument xmlDoc = new XmlDocument();
 
@@ -250,6 +256,17 @@ public class RankingController : Singleton<RankingController>
         {
             form = RetornaFormTime( teamScore, currentDistance, Team.ABC );
              
+            www = new WWW(url, form);
+            yield return www;
+        }
+
+
+        teamScore = Singleton<CharacterTeamController>.Instance.GetTeamScore(Team.Amarelo);
+
+        if (teamScore > 0)
+        {
+            form = RetornaFormTime( teamScore, currentDistance, Team.Amarelo );
+
             www = new WWW(url, form);
             yield return www;
         }

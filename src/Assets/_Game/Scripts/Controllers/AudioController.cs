@@ -76,6 +76,11 @@ public class AudioController : Singleton<AudioController>
     }
     public void PlayGameSpecialAudio(GameAudioClip clip)
     {
+        if (this.noAudio)
+        {
+            return;
+        }
+
         this.specialAudioSource.loop = true;
         if (clip == GameAudioClip.SpecialJump)
         {
