@@ -356,7 +356,7 @@ public class CharController : Singleton<CharController>
 
 	public void CheckSideCollision()
 	{
-		bool flag = false;
+		bool hasSideCollision = false;
 		if (!checkSideCollision)
 		{
 			if (currentLane == Lane.Right)
@@ -367,22 +367,22 @@ public class CharController : Singleton<CharController>
 					{
 						if (base.transform.position.x < 2.7f && currentLevelDirection == LevelDirection.ForwardZ)
 						{
-							flag = true;
+							hasSideCollision = true;
 						}
 						if (base.transform.position.z < levelSize.z + 2.7f && currentLevelDirection == LevelDirection.ForwardX)
 						{
-							flag = true;
+							hasSideCollision = true;
 						}
 						if (base.transform.position.x < levelSize.x + 2.7f && currentLevelDirection == LevelDirection.NegativeZ)
 						{
-							flag = true;
+							hasSideCollision = true;
 						}
 						if (base.transform.position.z < 2.7f && currentLevelDirection == LevelDirection.NegativeX)
 						{
-							flag = true;
+							hasSideCollision = true;
 						}
 					}
-					if (flag)
+					if (hasSideCollision)
 					{
 						currentLane = Lane.Middle;
 						checkSideCollision = true;
@@ -397,21 +397,21 @@ public class CharController : Singleton<CharController>
 				{
 					if (base.transform.position.x > -2.7f && currentLevelDirection == LevelDirection.ForwardZ)
 					{
-						flag = true;
+						hasSideCollision = true;
 					}
 					if (base.transform.position.z > -2.7f + levelSize.z && currentLevelDirection == LevelDirection.ForwardX)
 					{
-						flag = true;
+						hasSideCollision = true;
 					}
 					if (base.transform.position.x > -2.7f + levelSize.x && currentLevelDirection == LevelDirection.NegativeZ)
 					{
-						flag = true;
+						hasSideCollision = true;
 					}
 					if (base.transform.position.z > -2.7f && currentLevelDirection == LevelDirection.NegativeX)
 					{
-						flag = true;
+						hasSideCollision = true;
 					}
-					if (flag)
+					if (hasSideCollision)
 					{
 						currentLane = Lane.Middle;
 						checkSideCollision = true;
@@ -426,21 +426,21 @@ public class CharController : Singleton<CharController>
 				{
 					if (base.transform.position.x < -0.5f && currentLevelDirection == LevelDirection.ForwardZ)
 					{
-						flag = true;
+						hasSideCollision = true;
 					}
 					if (base.transform.position.z > levelSize.z && currentLevelDirection == LevelDirection.ForwardX)
 					{
-						flag = true;
+						hasSideCollision = true;
 					}
 					if (base.transform.position.x > levelSize.x && currentLevelDirection == LevelDirection.NegativeZ)
 					{
-						flag = true;
+						hasSideCollision = true;
 					}
 					if (base.transform.position.z < -0.5f && currentLevelDirection == LevelDirection.NegativeX)
 					{
-						flag = true;
+						hasSideCollision = true;
 					}
-					if (flag)
+					if (hasSideCollision)
 					{
 						currentLane = Lane.Left;
 						collisionSide = CollisionSide.Right;
@@ -452,21 +452,21 @@ public class CharController : Singleton<CharController>
 				{
 					if (base.transform.position.x > 0.5f && currentLevelDirection == LevelDirection.ForwardZ)
 					{
-						flag = true;
+						hasSideCollision = true;
 					}
 					if (base.transform.position.z < levelSize.z && currentLevelDirection == LevelDirection.ForwardX)
 					{
-						flag = true;
+						hasSideCollision = true;
 					}
 					if (base.transform.position.x < levelSize.x && currentLevelDirection == LevelDirection.NegativeZ)
 					{
-						flag = true;
+						hasSideCollision = true;
 					}
 					if (base.transform.position.z > 0.5f && currentLevelDirection == LevelDirection.NegativeX)
 					{
-						flag = true;
+						hasSideCollision = true;
 					}
-					if (flag)
+					if (hasSideCollision)
 					{
 						currentLane = Lane.Right;
 						collisionSide = CollisionSide.Left;
@@ -495,31 +495,31 @@ public class CharController : Singleton<CharController>
 			PoolObject poolObject = NGUITools.FindInParents<PoolObject>(collider.transform);
 			if (Singleton<SpecialController>.Instance.hasEscudoSpecial)
 			{
-				if ((bool)poolObject)
+				if (poolObject)
 				{
 					poolObject.Despawn();
 				}
-				GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("special_blocker_particles")) as GameObject;
+				GameObject blockerParticles = UnityEngine.Object.Instantiate(Resources.Load("special_blocker_particles")) as GameObject;
 				if (currentLevelDirection == LevelDirection.ForwardZ)
 				{
-					gameObject.transform.position = base.transform.position + Vector3.up + Vector3.forward * 4f;
+					blockerParticles.transform.position = base.transform.position + Vector3.up + Vector3.forward * 4f;
 				}
 				else if (currentLevelDirection == LevelDirection.ForwardX)
 				{
-					gameObject.transform.position = base.transform.position + Vector3.up + Vector3.right * 4f;
+					blockerParticles.transform.position = base.transform.position + Vector3.up + Vector3.right * 4f;
 				}
 				else if (currentLevelDirection == LevelDirection.NegativeZ)
 				{
-					gameObject.transform.position = base.transform.position + Vector3.up + Vector3.back * 4f;
+					blockerParticles.transform.position = base.transform.position + Vector3.up + Vector3.back * 4f;
 				}
 				else if (currentLevelDirection == LevelDirection.NegativeX)
 				{
-					gameObject.transform.position = base.transform.position + Vector3.up + Vector3.left * 4f;
+					blockerParticles.transform.position = base.transform.position + Vector3.up + Vector3.left * 4f;
 				}
-				ParticleSystem component = gameObject.GetComponent<ParticleSystem>();
-				if ((bool)component)
+				ParticleSystem particles = blockerParticles.GetComponent<ParticleSystem>();
+				if (particles)
 				{
-					component.playbackSpeed = 1.5f;
+					particles.playbackSpeed = 1.5f;
 				}
 				Singleton<SpecialController>.Instance.DeactivateSpecials();
 			}
@@ -559,8 +559,8 @@ public class CharController : Singleton<CharController>
 			Singleton<ScoreController>.Instance.AddDistance(currentLevelSpeed * 0.5f * Time.deltaTime);
 			characterController.Move((movementDirection + strafeDirection * 8f) * Time.deltaTime);
 		}
-		Vector3 b = new Vector3(0f, levelDirectionAngle, 0f);
-		playerCurrentAngleDirection = Vector3.Lerp(playerCurrentAngleDirection, b, Time.deltaTime * 6f);
+		Vector3 targetAngleDirection = new Vector3(0f, levelDirectionAngle, 0f);
+		playerCurrentAngleDirection = Vector3.Lerp(playerCurrentAngleDirection, targetAngleDirection, Time.deltaTime * 6f);
 		base.transform.rotation = Quaternion.Euler(playerCurrentAngleDirection.x, playerCurrentAngleDirection.y, playerCurrentAngleDirection.z);
 	}
 
@@ -588,27 +588,27 @@ public class CharController : Singleton<CharController>
 			{
 				currentLane = Lane.Right;
 			}
-			Vector3 a = Vector3.zero;
+			Vector3 lanePosition = Vector3.zero;
 			if (currentLevelDirection == LevelDirection.ForwardZ)
 			{
-				a = new Vector3(0f, base.transform.position.y, base.transform.position.z);
+				lanePosition = new Vector3(0f, base.transform.position.y, base.transform.position.z);
 			}
 			else if (currentLevelDirection == LevelDirection.ForwardX)
 			{
-				a = new Vector3(base.transform.position.x, base.transform.position.y, levelSize.z);
+				lanePosition = new Vector3(base.transform.position.x, base.transform.position.y, levelSize.z);
 			}
 			else if (currentLevelDirection == LevelDirection.NegativeZ)
 			{
-				a = new Vector3(levelSize.x, base.transform.position.y, base.transform.position.z);
+				lanePosition = new Vector3(levelSize.x, base.transform.position.y, base.transform.position.z);
 			}
 			else if (currentLevelDirection == LevelDirection.NegativeX)
 			{
-				a = new Vector3(base.transform.position.x, base.transform.position.y, 0f);
+				lanePosition = new Vector3(base.transform.position.x, base.transform.position.y, 0f);
 			}
-			if (a != Vector3.zero)
+			if (lanePosition != Vector3.zero)
 			{
-				strafeDirection = a - base.transform.position;
-				if (Vector3.Distance(base.transform.position, a) < 1f)
+				strafeDirection = lanePosition - base.transform.position;
+				if (Vector3.Distance(base.transform.position, lanePosition) < 1f)
 				{
 					lastLane = Lane.Middle;
 				}
@@ -620,27 +620,27 @@ public class CharController : Singleton<CharController>
 			{
 				currentLane = Lane.Middle;
 			}
-			Vector3 a2 = Vector3.zero;
+			Vector3 lanePosition = Vector3.zero;
 			if (currentLevelDirection == LevelDirection.ForwardZ)
 			{
-				a2 = new Vector3(0f - laneSize, base.transform.position.y, base.transform.position.z);
+				lanePosition = new Vector3(-laneSize, base.transform.position.y, base.transform.position.z);
 			}
 			else if (currentLevelDirection == LevelDirection.ForwardX)
 			{
-				a2 = new Vector3(base.transform.position.x, base.transform.position.y, laneSize + levelSize.z);
+				lanePosition = new Vector3(base.transform.position.x, base.transform.position.y, laneSize + levelSize.z);
 			}
 			else if (currentLevelDirection == LevelDirection.NegativeZ)
 			{
-				a2 = new Vector3(levelSize.x + laneSize, base.transform.position.y, base.transform.position.z);
+				lanePosition = new Vector3(levelSize.x + laneSize, base.transform.position.y, base.transform.position.z);
 			}
 			else if (currentLevelDirection == LevelDirection.NegativeX)
 			{
-				a2 = new Vector3(base.transform.position.x, base.transform.position.y, 0f - laneSize);
+				lanePosition = new Vector3(base.transform.position.x, base.transform.position.y, -laneSize);
 			}
-			if (a2 != Vector3.zero)
+			if (lanePosition != Vector3.zero)
 			{
-				strafeDirection = a2 - base.transform.position;
-				if (Vector3.Distance(base.transform.position, a2) < 1f)
+				strafeDirection = lanePosition - base.transform.position;
+				if (Vector3.Distance(base.transform.position, lanePosition) < 1f)
 				{
 					lastLane = Lane.Left;
 				}
@@ -652,27 +652,27 @@ public class CharController : Singleton<CharController>
 			{
 				currentLane = Lane.Middle;
 			}
-			Vector3 a3 = Vector3.zero;
+			Vector3 lanePosition = Vector3.zero;
 			if (currentLevelDirection == LevelDirection.ForwardZ)
 			{
-				a3 = new Vector3(laneSize, base.transform.position.y, base.transform.position.z);
+				lanePosition = new Vector3(laneSize, base.transform.position.y, base.transform.position.z);
 			}
 			else if (currentLevelDirection == LevelDirection.ForwardX)
 			{
-				a3 = new Vector3(base.transform.position.x, base.transform.position.y, levelSize.z - laneSize);
+				lanePosition = new Vector3(base.transform.position.x, base.transform.position.y, levelSize.z - laneSize);
 			}
 			else if (currentLevelDirection == LevelDirection.NegativeZ)
 			{
-				a3 = new Vector3(levelSize.x - laneSize, base.transform.position.y, base.transform.position.z);
+				lanePosition = new Vector3(levelSize.x - laneSize, base.transform.position.y, base.transform.position.z);
 			}
 			else if (currentLevelDirection == LevelDirection.NegativeX)
 			{
-				a3 = new Vector3(base.transform.position.x, base.transform.position.y, laneSize);
+				lanePosition = new Vector3(base.transform.position.x, base.transform.position.y, laneSize);
 			}
-			if (a3 != Vector3.zero)
+			if (lanePosition != Vector3.zero)
 			{
-				strafeDirection = a3 - base.transform.position;
-				if (Vector3.Distance(base.transform.position, a3) < 1f)
+				strafeDirection = lanePosition - base.transform.position;
+				if (Vector3.Distance(base.transform.position, lanePosition) < 1f)
 				{
 					lastLane = Lane.Right;
 				}
@@ -682,20 +682,20 @@ public class CharController : Singleton<CharController>
 
 	public void CheckDirection()
 	{
-		float num = runSpeed * currentLevelSpeed * speedMulti;
+		float forwardSpeed = runSpeed * currentLevelSpeed * speedMulti;
 		switch (currentLevelDirection)
 		{
 		case LevelDirection.ForwardZ:
-			movementDirection = new Vector3(0f, movementDirection.y, num);
+			movementDirection = new Vector3(0f, movementDirection.y, forwardSpeed);
 			break;
 		case LevelDirection.ForwardX:
-			movementDirection = new Vector3(num, movementDirection.y, 0f);
+			movementDirection = new Vector3(forwardSpeed, movementDirection.y, 0f);
 			break;
 		case LevelDirection.NegativeZ:
-			movementDirection = new Vector3(0f, movementDirection.y, 0f - num);
+			movementDirection = new Vector3(0f, movementDirection.y, -forwardSpeed);
 			break;
 		case LevelDirection.NegativeX:
-			movementDirection = new Vector3(0f - num, movementDirection.y, 0f);
+			movementDirection = new Vector3(-forwardSpeed, movementDirection.y, 0f);
 			break;
 		}
 	}
@@ -769,21 +769,15 @@ public class CharController : Singleton<CharController>
 			curveTurnCurrentObjects = curveTurnListObjects_Right;
 		}
 		int childCount = curveTurnCurrentObjects.transform.childCount;
-		int num = 0;
-		Vector3[] array = new Vector3[childCount];
+		int pointIndex = 0;
+		Vector3[] curvePoints = new Vector3[childCount];
 		foreach (Transform item in curveTurnCurrentObjects.transform)
 		{
-			Vector3 position = item.transform.position;
-			float x = position.x;
-			Vector3 position2 = item.transform.position;
-			float y = position2.y;
-			Vector3 position3 = item.transform.position;
-			Vector3 vector = new Vector3(x, y, position3.z);
-			array[num] = vector;
-			num++;
+			curvePoints[pointIndex] = item.position;
+			pointIndex++;
 		}
 		Quaternion orientation = default(Quaternion);
-		base.transform.position = Spline.MoveOnPath(array, base.transform.position, ref turnTime, ref orientation, 35f, 120f);
+		base.transform.position = Spline.MoveOnPath(curvePoints, base.transform.position, ref turnTime, ref orientation, 35f, 120f);
 		if (turnTime >= 1f)
 		{
 			isMakingATurn = false;
@@ -815,8 +809,8 @@ public class CharController : Singleton<CharController>
 
 	public void CheckLaneEnd()
 	{
-		float num = 0f;
-		bool flag = false;
+		float laneOffset = 0f;
+		bool reachedLaneEnd = false;
 		Vector3 pos = Vector3.zero;
 		float angle = 0f;
 		switch (currentLevelDirection)
@@ -824,15 +818,15 @@ public class CharController : Singleton<CharController>
 		case LevelDirection.ForwardZ:
 			if (currentLane == Lane.Left)
 			{
-				num = laneSize;
+				laneOffset = laneSize;
 			}
 			else if (currentLane == Lane.Right)
 			{
-				num = (0f - laneSize);
+				laneOffset = -laneSize;
 			}
-			if (base.transform.position.z >= levelSize.z + num - laneSize && !isMakingATurn)
+			if (base.transform.position.z >= levelSize.z + laneOffset - laneSize && !isMakingATurn)
 			{
-				flag = true;
+				reachedLaneEnd = true;
 				pos = new Vector3(0f, 0f, levelSize.z);
 				angle = 90f;
 			}
@@ -840,15 +834,15 @@ public class CharController : Singleton<CharController>
 		case LevelDirection.ForwardX:
 			if (currentLane == Lane.Left)
 			{
-				num = laneSize;
+				laneOffset = laneSize;
 			}
 			else if (currentLane == Lane.Right)
 			{
-				num = (0f - laneSize);
+				laneOffset = -laneSize;
 			}
-			if (base.transform.position.x >= levelSize.x + num - laneSize && !isMakingATurn)
+			if (base.transform.position.x >= levelSize.x + laneOffset - laneSize && !isMakingATurn)
 			{
-				flag = true;
+				reachedLaneEnd = true;
 				pos = new Vector3(levelSize.x, 0f, levelSize.z);
 				angle = 180f;
 			}
@@ -856,15 +850,15 @@ public class CharController : Singleton<CharController>
 		case LevelDirection.NegativeZ:
 			if (currentLane == Lane.Left)
 			{
-				num = (0f - laneSize);
+				laneOffset = -laneSize;
 			}
 			else if (currentLane == Lane.Right)
 			{
-				num = laneSize;
+				laneOffset = laneSize;
 			}
-			if (base.transform.position.z <= 0f + num + laneSize && !isMakingATurn)
+			if (base.transform.position.z <= laneOffset + laneSize && !isMakingATurn)
 			{
-				flag = true;
+				reachedLaneEnd = true;
 				pos = new Vector3(levelSize.x, 0f, 0f);
 				angle = 270f;
 			}
@@ -872,25 +866,25 @@ public class CharController : Singleton<CharController>
 		case LevelDirection.NegativeX:
 			if (currentLane == Lane.Left)
 			{
-				num = (0f - laneSize);
+				laneOffset = -laneSize;
 			}
 			else if (currentLane == Lane.Right)
 			{
-				num = laneSize;
+				laneOffset = laneSize;
 			}
-			if (base.transform.position.x <= 0f + num + laneSize && !isMakingATurn)
+			if (base.transform.position.x <= laneOffset + laneSize && !isMakingATurn)
 			{
-				flag = true;
+				reachedLaneEnd = true;
 				pos = new Vector3(0f, 0f, 0f);
 				angle = 0f;
 			}
 			break;
 		}
-		if (flag)
+		if (reachedLaneEnd)
 		{
 			Singleton<PoolController>.Instance.ReclameAllPools();
 			Singleton<LevelPoolController>.Instance.LoadLaneRandomPrefabs(pos, angle);
-			flag = false;
+			reachedLaneEnd = false;
 			isMakingATurn = true;
 			turnTime = 0f;
 			levelDirectionAngle += 90f;
