@@ -55,7 +55,7 @@ public class GameController : Singleton<GameController> {
         specialController.Init();
         
         if (!Singleton<CharacterTeamController>.Instance.PlayerHasSelectedTeam()) {
-            Singleton<CharacterTeamController>.Instance.SetCurrentCharacaterNeutralTeamShirt();
+            Singleton<CharacterTeamController>.Instance.SetCurrentCharacterNeutralTeamShirt();
             ShowPickTeam();
         } else {
             ShowHomeScreen();

@@ -75,7 +75,7 @@ public class InterfaceLayoutEndGame : MonoBehaviour, InterfaceLayoutScreen {
 		if (totalCoins <= 20) {
 			currentConquistaObject = conquista_1sandalha;
 		} else if (totalCoins > 20 && totalCoins < 101) {
-			currentConquistaObject = conquista_roupasNovas;;
+			currentConquistaObject = conquista_roupasNovas;
 		} else if (totalCoins > 100 && totalCoins < 301) {
 			currentConquistaObject = conquista_tenisNovo;
 		} else if (totalCoins > 300 && totalCoins < 801) {

@@ -482,13 +482,13 @@ public class CharacterTeamController : Singleton<CharacterTeamController>
 	public void CheckLockedCharacter()
 	{
 		int teamScore = GetCurrentTeamScore();
-		bool flag = false;
+		bool isLocked = false;
 		string characterRequired = String.Empty;
 		if(this.currentCharacter == Character.Badu)
 		{
 			if(teamScore < 1000)
 			{
-				flag = true;
+				isLocked = true;
 				characterRequired = "$" + 1000;
 			}
 		}
@@ -496,7 +496,7 @@ public class CharacterTeamController : Singleton<CharacterTeamController>
 		{
 			if(teamScore < 5000)
 			{
-				flag = true;
+				isLocked = true;
 				characterRequired = "$" + 5000;
 			}
 		}
@@ -504,7 +504,7 @@ public class CharacterTeamController : Singleton<CharacterTeamController>
 		{
 			if(teamScore < 10000)
 			{
-				flag = true;
+				isLocked = true;
 				characterRequired = "$" + 10000;
 			}
 		}
@@ -512,7 +512,7 @@ public class CharacterTeamController : Singleton<CharacterTeamController>
 		{
 			if(teamScore < 15000)
 			{
-				flag = true;
+				isLocked = true;
 				characterRequired = "$" + 15000;
 			}
 		}
@@ -520,7 +520,7 @@ public class CharacterTeamController : Singleton<CharacterTeamController>
 		{
 			if(teamScore < 20000)
 			{
-				flag = true;
+				isLocked = true;
 				characterRequired = "$" + 20000;
 			}
 		}
@@ -528,7 +528,7 @@ public class CharacterTeamController : Singleton<CharacterTeamController>
 		{
 			if(teamScore < 25000)
 			{
-				flag = true;
+				isLocked = true;
 				characterRequired = "$" + 25000;
 			}
 		}
@@ -536,12 +536,12 @@ public class CharacterTeamController : Singleton<CharacterTeamController>
 		{
 			if(teamScore < 30000)
 			{
-				flag = true;
+				isLocked = true;
 				characterRequired = "$" + 30000;
 			}
 		}
-		isCurrentCharacterLocked = flag;
-		InterfaceController.Instance.layoutHome.SetCharacterLocked(flag, characterRequired);
+		isCurrentCharacterLocked = isLocked;
+		InterfaceController.Instance.layoutHome.SetCharacterLocked(isLocked, characterRequired);
 	}
 
 	//	Action: Retorna se o character está "bloqueado", se o player tem dinheiro para liberar o character (O dinheiro acumulado) (Usado em Game)
@@ -657,7 +657,7 @@ public class CharacterTeamController : Singleton<CharacterTeamController>
 		this.currentCharacterShirtMaterial = mat;
 	}
 
-	public void SetCurrentCharacaterNeutralTeamShirt()
+	public void SetCurrentCharacterNeutralTeamShirt()
 	{
 		Texture2D shirt = (Texture2D)Resources.Load("Texturas/Personagens/" + this.currentCharacter + "/Azul");
 		InterfaceController.Instance.layoutHome.SetCurrentCharacterTeamSprite(this.currentCharacterTeam);

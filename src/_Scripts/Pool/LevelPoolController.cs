@@ -57,13 +57,13 @@ public class LevelPoolController : Singleton<LevelPoolController> {
 		
 	}
 		
-	public void LoadPrefab(GameObject prefb, Vector3 offset, float angle, bool hasSpecial) {
+	public void LoadPrefab(GameObject prefab, Vector3 offset, float angle, bool hasSpecial) {
 		
 		float tempAngle = 0;
 		
 		bool hasBeenSpecial = false;
 		
-		foreach (Transform child in prefb.transform) {
+		foreach (Transform child in prefab.transform) {
 			
 			PoolObject pObj = child.gameObject.GetComponent<PoolObject>();
 			

@@ -100,8 +100,6 @@ public class InterfaceLayoutHome : MonoBehaviour, InterfaceLayoutScreen
 	private Vector2 touchStartPosition;
 	private bool swipeLock;
 
-	static Dictionary<string, int> bg;
-
 
 	/* Functions */
 	public void Init()

@@ -51,12 +51,12 @@ public class CameraController : Singleton<CameraController>
         //follow player with a touch of imprecision.
         Vector3 newCameraRootPosition = Vector3.Lerp(this.gameCameraRootTransform.position, this.playerObject.transform.position, Time.deltaTime * cameraMoveSpeed);
         this.gameCameraRootTransform.position = newCameraRootPosition;
-        Vector3 cameraTagetOffset = this.currentCameraPosition;
+        Vector3 cameraTargetOffset = this.currentCameraPosition;
         if (this.currentCameraPosition != this.playingGameCameraPosition)
         {
-            cameraTagetOffset += this.cameraOffsetPosition;
+            cameraTargetOffset += this.cameraOffsetPosition;
         }
-        Vector3 newCameraPosition = Vector3.Lerp(this.gameCameraTransform.localPosition, cameraTagetOffset, Time.deltaTime * 1.0f);
+        Vector3 newCameraPosition = Vector3.Lerp(this.gameCameraTransform.localPosition, cameraTargetOffset, Time.deltaTime * 1.0f);
         this.gameCameraTransform.localPosition = newCameraPosition;
 
         Vector3 followRadius = new Vector3(0.0f, this.playerObject.transform.eulerAngles.y, 0.0f);
